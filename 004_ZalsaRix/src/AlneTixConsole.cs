@@ -1190,9 +1190,9 @@ namespace ZalsaRix
                         // if this legitmate URL is monitored by our systemand be updated lately
                         // this legitmate URL reside merely in one list 
                         // if it appears in both these two list, it will be deleted
-                        if (kernal.localDB.getAutoProtectedDataBase().black_list.Contains(pURLStr))
+                        if (kernal.localDB.getAutoProtectedDataBase().black_list.Contains(pURLStr.URL))
                         {
-                            kernal.localDB.getAutoProtectedDataBase().black_list.Remove(pURLStr);
+                            kernal.localDB.getAutoProtectedDataBase().black_list.Remove(pURLStr.URL);
                         }
                     }
 
@@ -2000,6 +2000,7 @@ namespace ZalsaRix
 					if(listBox7.SelectedItem != null)
 					{
 						this.kernal.localDB.getCustomizedDataBase().sen_word_url_list.Remove(listBox7.SelectedItem.ToString());
+						this.kernal.localDB.getCustomizedDataBase().sen_word_list.Remove(listBox7.SelectedItem.ToString());
 						this.listBox7.Items.Remove(listBox7.SelectedItem);
 					}
 

@@ -226,6 +226,9 @@ namespace ZalsaRix
                         // A new keyword starts with an empty URL set. ProtectWebAdd later looks
                         // that set up by the keyword selected in the list box.
                         database.sen_word_url_list.Add(strSenWord, urlSet);
+                        // IsSenWordContains reads sen_word_list, ordered by first letter.
+                        database.sen_word_list.Add(strSenWord);
+                        database.sen_word_list.Sort(CaseInsensitiveComparer.DefaultInvariant);
                         this.listBox4.Items.Add(strSenWord);
                         this.listBox4.SelectedItem = strSenWord;
                         Close();
