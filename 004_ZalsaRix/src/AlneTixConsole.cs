@@ -1317,6 +1317,8 @@ namespace ZalsaRix
 			{
 			}
 			kernal.Start();
+			// Protection runs from here on, so the tray menu offers to stop it.
+			this.menuItem10.Visible = true;
 			textBoxOwner.Text = kernal.localDB.getDataBase().LicenseOwner;
 			textBoxLicenseCode.Text = kernal.localDB.getDataBase().LicenseCode;
 			textBoxOwner.Enabled = false;

@@ -106,10 +106,12 @@ namespace ZalsaRix {
 		 	linkLabel.LinkColor=System.Drawing.Color.FromArgb(64, 64, 64);
 		 	linkLabel.VisitedLinkColor=System.Drawing.SystemColors.ControlDarkDark;
 			linkLabel.Text=LanguageConfigurationManager.GetInstance().GetText(name);
-		 	linkLabel.TextAlign=System.Drawing.ContentAlignment.MiddleRight;
+		 	// Mono's LinkLabel draws and hit-tests right-aligned text outside the control, so the
+		 	// text is kept on the left.
+		 	linkLabel.TextAlign=System.Drawing.ContentAlignment.MiddleLeft;
 			linkLabel.TabStop=true;
 			linkLabel.ImageAlign=System.Drawing.ContentAlignment.MiddleLeft;
-			linkLabel.TextAlign=System.Drawing.ContentAlignment.MiddleRight;
+			linkLabel.TextAlign=System.Drawing.ContentAlignment.MiddleLeft;
 		}
 
 		/// <summary>
