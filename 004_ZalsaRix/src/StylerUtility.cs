@@ -106,6 +106,7 @@ namespace ZalsaRix {
 		 	linkLabel.LinkColor=System.Drawing.Color.FromArgb(64, 64, 64);
 		 	linkLabel.VisitedLinkColor=System.Drawing.SystemColors.ControlDarkDark;
 			linkLabel.Text=LanguageConfigurationManager.GetInstance().GetText(name);
+			linkLabel.Name=name;
 		 	// Mono's LinkLabel draws and hit-tests right-aligned text outside the control, so the
 		 	// text is kept on the left.
 		 	linkLabel.TextAlign=System.Drawing.ContentAlignment.MiddleLeft;
