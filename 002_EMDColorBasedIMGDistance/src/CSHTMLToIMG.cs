@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Diagnostics;
+using System.Net;
 
 namespace CSHTMLToIMG
 {
@@ -16,6 +17,21 @@ namespace CSHTMLToIMG
         /// </summary>
         public Bitmap ConvertHTMLToIMG(string url, string img_path, int timeout, string crawler_path)
         {
+            // The callers pass addresses without their scheme.
+            if (url.IndexOf("://") < 0)
+            {
+                url = "http://" + url;
+            }
+            // Chromium would render its own error page, so a page that cannot be fetched gives no
+            // image.
+            try
+            {
+                WebRequest.Create(url).GetResponse().Close();
+            }
+            catch (WebException)
+            {
+                return null;
+            }
             // Each render gets its own profile folder, so several pages can render at once.
             string profile = Path.Combine(Path.GetTempPath(), "CSHTMLToIMG-" + Guid.NewGuid().ToString("N"));
             ProcessStartInfo info = new ProcessStartInfo("chromium", "--headless --no-sandbox --disable-gpu --disable-background-networking --disable-component-update --disable-sync --no-first-run --hide-scrollbars --user-data-dir=\"" + profile + "\" --screenshot=\"" + img_path + "\" --window-size=1024,768 \"" + url + "\"");
