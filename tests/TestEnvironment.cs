@@ -48,6 +48,7 @@ namespace ZalsaRix.Tests
         public void Start()
         {
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            KeepTestSettings();
             pages = new HttpListener();
             pages.Prefixes.Add(Pages);
             pages.Start();
@@ -56,6 +57,21 @@ namespace ZalsaRix.Tests
             ServiceData = Path.Combine(Path.GetTempPath(), "ZalsaRix.Tests.PhishingDefService.xml");
             File.Copy(Path.Combine("TestData", "PhishingDefService.xml"), ServiceData, true);
             service = StartService(8741, ServiceData);
+        }
+
+        /// <summary>
+        /// Under NUnit, Mono's web services set up their own configuration system the first time a
+        /// proxy is made, which hides the settings of ZalsaRix.Tests.dll.config from everything
+        /// after it (a program's own .config stays readable). The test domain keeps its own.
+        /// </summary>
+        private static void KeepTestSettings()
+        {
+            FieldInfo configSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            Assert.IsNotNull(System.Configuration.ConfigurationManager.AppSettings["BhoUrlDetectorPort"]);
+            object own = configSystem.GetValue(null);
+            try { new LocalDB.RalleTiaAlneTix.PhishingDefService(); }
+            catch (ArgumentNullException) { }
+            configSystem.SetValue(null, own);
         }
 
         [TearDown]
