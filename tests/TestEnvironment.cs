@@ -130,7 +130,12 @@ namespace ZalsaRix.Tests
         public static System.Data.DataRowCollection ServiceRows(string table)
         {
             System.Data.DataSet data = new System.Data.DataSet();
-            data.ReadXml(ServiceData);
+            // The stand-in may be writing the file just now.
+            for (int i = 0; ; i++)
+            {
+                try { data.ReadXml(ServiceData); break; }
+                catch (System.Xml.XmlException) { if (i == 20) throw; Thread.Sleep(50); data = new System.Data.DataSet(); }
+            }
             return data.Tables.Contains(table) ? data.Tables[table].Rows : new System.Data.DataTable().Rows;
         }
 

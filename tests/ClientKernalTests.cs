@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using NUnit.Framework;
+
+namespace ZalsaRix.Tests
+{
+    /// <summary>
+    /// ClientKernal as the console joins it: every event has a handler, the definitions come from
+    /// the service, then the detectors run.
+    /// </summary>
+    [TestFixture]
+    public class ClientKernalTests
+    {
+        private ClientKernal kernal;
+        private ArrayList suspected, detected, strict, soft;
+        private bool remindUpdate;
+
+        [SetUp]
+        public void SetUp()
+        {
+            TestEnvironment.FirstStart();
+            kernal = new ClientKernal();
+            suspected = ArrayList.Synchronized(new ArrayList());
+            detected = ArrayList.Synchronized(new ArrayList());
+            strict = ArrayList.Synchronized(new ArrayList());
+            soft = ArrayList.Synchronized(new ArrayList());
+            kernal.OnAddSuspectedURL += delegate (string url) { suspected.Add(url); };
+            kernal.OnAddDetectedPhishingURL += delegate (string protectedURL, string url) { detected.Add(protectedURL + " " + url); };
+            kernal.OnShowStrictAlarm += delegate (string url) { strict.Add(url); };
+            kernal.OnShowSoftAlarm += delegate (string url) { soft.Add(url); };
+            kernal.OnRemindUpdate += delegate { remindUpdate = true; };
+            kernal.OnNewUpdateProgressInfo += delegate { };
+            kernal.OnRefreshConsoleData += delegate { };
+            kernal.OnCheckLicense += delegate { };
+            kernal.OnNewPhishingReportProgressInfo += delegate { };
+            kernal.OnNoNetworkCard += delegate { };
+            kernal.UpdatePhishingDefDB();
+            kernal.Start();
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            kernal.Stop();
+        }
+
+        private static void Send(int port, string text)
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", port))
+            {
+                byte[] data = Encoding.ASCII.GetBytes(text);
+                client.GetStream().Write(data, 0, data.Length);
+            }
+        }
+
+        [Test]
+        public void VisitedPagesAreCheckedAgainstTheListsAndThePagesTheyImitate()
+        {
+            string pages = TestEnvironment.Pages;
+            int reported = TestEnvironment.ServiceRows("suspected").Count;
+            Send(8742, "1:bank>" + pages + "safe.html\n" + "1:bank>http://www.good.example/x\n" + "1:bank>" + pages + "bank.html\n"
+                + "1:bank>http://evil.example/login\n" + "1:bank>" + pages + "fake-bank.html\n" + "1:shop>" + pages + "fake-shop.html\n" + "1:bank>" + pages + "news.html\n");
+
+            Assert.IsTrue(TestEnvironment.WaitFor(() => detected.Count >= 3 && suspected.Count >= 4 && TestEnvironment.ServiceRows("suspected").Count > reported, 60000), "detected: " + detected.Count);
+            Thread.Sleep(2000);
+            string[] all = (string[])suspected.ToArray(typeof(string));
+            Array.Sort(all);
+            // White list, white domain and the protected page itself stop before anything is raised.
+            Assert.AreEqual(new string[] { "1:bank>" + pages + "fake-bank.html", "1:bank>" + pages + "news.html", "1:bank>http://evil.example/login", "1:shop>" + pages + "fake-shop.html" }, all);
+            all = (string[])detected.ToArray(typeof(string));
+            Array.Sort(all);
+            Assert.AreEqual(new string[] { "127.0.0.1:8743/bank.html 127.0.0.1:8743/fake-bank.html", "127.0.0.1:8743/bank.html evil.example/login", "127.0.0.1:8743/shop.html 127.0.0.1:8743/fake-shop.html" }, all);
+            all = (string[])strict.ToArray(typeof(string));
+            Array.Sort(all);
+            // Stable thresholds and the black list raise the strict alarm, an unstable one the soft.
+            Assert.AreEqual(new string[] { "127.0.0.1:8743/fake-bank.html", "evil.example/login" }, all);
+            Assert.AreEqual(new string[] { "127.0.0.1:8743/fake-shop.html" }, soft.ToArray());
+            System.Data.DataRowCollection rows = TestEnvironment.ServiceRows("suspected");
+            Assert.AreEqual("127.0.0.1:8743/fake-shop.html", rows[rows.Count - 1]["url"]);
+            Assert.AreEqual("127.0.0.1:8743/shop.html", rows[rows.Count - 1]["purl"]);
+        }
+
+        [Test]
+        public void HttpRequestsAndMailURLsReachTheMonitorsAndABlacklistedOneAlarms()
+        {
+            TcpListener web = new TcpListener(IPAddress.Loopback, 80), pop3 = new TcpListener(IPAddress.Loopback, 110), smtp = new TcpListener(IPAddress.Loopback, 25);
+            web.Start(); pop3.Start(); smtp.Start();
+            try
+            {
+                Send(80, "GET /login HTTP/1.1\r\nHost: evil.example\r\nAccept: */*\r\n\r\n");
+                using (TcpClient mailbox = new TcpClient("127.0.0.1", 110))
+                using (TcpClient server = pop3.AcceptTcpClient())
+                {
+                    byte[] mail = Encoding.ASCII.GetBytes("+OK\r\nSubject: your account\r\n\r\nPlease log in at http://www.pop.example/verify now.\r\n.\r\n");
+                    server.GetStream().Write(mail, 0, mail.Length);
+                    mailbox.GetStream().Read(new byte[512], 0, 512);
+                }
+                Send(25, "DATA\r\nSee www.smtp.example/offer and http://192.168.1.1/x\r\n.\r\n");
+                Assert.IsTrue(TestEnvironment.WaitFor(() => suspected.Count >= 3, 5000));
+                Thread.Sleep(500);
+                Assert.AreEqual(new string[] { "1:>http://evil.example/login", "2:>http://www.pop.example/verify", "3:>www.smtp.example/offer" }, suspected.ToArray());
+                Assert.AreEqual(new string[] { "127.0.0.1:8743/bank.html evil.example/login" }, detected.ToArray());
+                Assert.AreEqual(new string[] { "evil.example/login" }, strict.ToArray());
+            }
+            finally
+            {
+                web.Stop(); pop3.Stop(); smtp.Stop();
+            }
+        }
+
+        [Test]
+        public void ANewerProgramAtTheServiceRemindsTheUser()
+        {
+            // The service stand-in's program version is 2008-01-01, the program's 2007-04-13.
+            Assert.IsTrue(remindUpdate);
+        }
+    }
+}
