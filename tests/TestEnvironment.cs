@@ -167,7 +167,7 @@ namespace ZalsaRix.Tests
 
     /// <summary>
     /// Answers the modal windows that open while it is in use: each message box gets the given
-    /// button and its text is kept; a licence dialog gets the given owner and code.
+    /// button (or OK where it has none) and its text is kept; a licence dialog gets the given owner and code.
     /// </summary>
     public class Dialogs : IDisposable
     {
@@ -192,8 +192,10 @@ namespace ZalsaRix.Tests
                 {
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Messages.Add(text.GetValue(form));
+                    Button chosen = null;
                     foreach (Control control in form.Controls)
-                        if (control is Button && control.Text == answer) ((Button)control).PerformClick();
+                        if (control is Button && (control.Text == answer || (chosen == null && control.Text == "OK"))) chosen = (Button)control;
+                    chosen.PerformClick();
                 }
                 else if (form is LicenseDialog && form.Visible)
                 {

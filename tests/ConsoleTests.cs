@@ -1,0 +1,359 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using AlneTix.LocalDB;
+using AlneTix.SystemAlarm;
+using Microsoft.Win32;
+using NUnit.Framework;
+
+namespace ZalsaRix.Tests
+{
+    /// <summary>
+    /// The console as the program's start joins it, behind the licence gate: a stored licence,
+    /// Initailzie, then the window loads hidden in the tray.
+    /// </summary>
+    [TestFixture]
+    public class ConsoleTests
+    {
+        private AlneTixConsole console;
+        private ClientKernal kernal;
+
+        private static string Text(string key)
+        {
+            return LanguageConfigurationManager.GetInstance().GetText(key);
+        }
+
+        private static void StoreLicence()
+        {
+            DataBase stored = new DataBase();
+            stored.LicenseOwner = "Tester";
+            stored.LicenseCode = "TEST-ONLY";
+            stored.SaveLicense();
+        }
+
+        private object Control(string name)
+        {
+            return TestEnvironment.Get(console, name);
+        }
+
+        private void Click(string handler)
+        {
+            TestEnvironment.Call(console, handler, null, EventArgs.Empty);
+        }
+
+        private static T OpenForm<T>() where T : Form
+        {
+            foreach (Form form in Application.OpenForms)
+                if (form is T && form.Visible) return (T)form;
+            return null;
+        }
+
+        [SetUp]
+        public void Open()
+        {
+            TestEnvironment.FirstStart();
+            StoreLicence();
+            console = new AlneTixConsole(true);
+            Assert.IsTrue(console.CheckLicense());
+            console.Initailzie();
+            console.Show();
+            ((System.Timers.Timer)Control("updateTrigger")).Stop();
+            kernal = (ClientKernal)Control("kernal");
+        }
+
+        [TearDown]
+        public void Close()
+        {
+            kernal.Stop();
+            console.Dispose();
+            foreach (Form form in new ArrayList(Application.OpenForms))
+                form.Close();
+        }
+
+        private void Update()
+        {
+            using (new Dialogs("OK"))
+            {
+                Click("button5_Click");
+                Assert.IsTrue(TestEnvironment.WaitFor(() => ((TextBox)Control("textBox1")).Text.Contains("Current Version:") && ((Button)Control("button5")).Enabled, 20000));
+                TestEnvironment.WaitFor(() => false, 500);
+            }
+        }
+
+        [Test]
+        public void WithNoStoredLicenceTheServiceDecidesAndARefusedCodeEndsTheStart()
+        {
+            TestEnvironment.FirstStart();
+            AlneTixConsole gate = new AlneTixConsole(true);
+            using (Dialogs dialogs = new Dialogs("OK") { Owner = "Alice", Code = "CODE-1" })
+            {
+                Assert.IsFalse(gate.CheckLicense());
+                Assert.AreEqual(new string[] { Text("hintTip10") }, dialogs.Messages.ToArray());
+            }
+            AlneTixConsole cancelled = new AlneTixConsole(true);
+            using (new Dialogs("OK"))
+            {
+                Assert.IsFalse(cancelled.CheckLicense());
+            }
+        }
+
+        [Test]
+        public void TheTrayOpensAndHidesTheWindowAndClosingOnlyHidesIt()
+        {
+            Assert.IsFalse(console.Visible);
+            Click("menuItem3_Click");
+            Assert.IsTrue(console.Visible);
+            console.Close();
+            Assert.IsFalse(console.Visible);
+            Click("alnetix_notifyIcon1_DoubleClick");
+            Assert.IsTrue(console.Visible);
+            Click("menuItem9_Click");
+            Assert.IsFalse(console.Visible);
+        }
+
+        [Test]
+        public void StoppingProtectionStopsTheDetectorsAndHidesTheTabs()
+        {
+            Click("menuItem3_Click");
+            Click("menuItem10_Click");
+            Assert.IsFalse(((TabControl)Control("tabControl1")).Visible);
+            TcpListener port = new TcpListener(IPAddress.Loopback, 8742);
+            port.Start();
+            port.Stop();
+            Click("menuItem1_Click");
+            Assert.IsTrue(((TabControl)Control("tabControl1")).Visible);
+            Assert.Throws<SocketException>(() => port.Start());
+        }
+
+        [Test]
+        public void AutoStartWritesAndDeletesTheRunValue()
+        {
+            string run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            Click("menuItem11_Click");
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(run))
+                Assert.AreEqual(Application.StartupPath + "\\ZalsaRix.exe", key.GetValue("ReasonableAntiPhishing"));
+            Click("menuItem12_Click");
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(run))
+                Assert.IsNull(key.GetValue("ReasonableAntiPhishing"));
+        }
+
+        [Test]
+        public void UpdateFetchesTheDefinitionsSendsCustomizedPagesAndSavesTheDatabase()
+        {
+            DataBase customized = kernal.localDB.getCustomizedDataBase();
+            ProtectedURLSet set = new ProtectedURLSet();
+            set.Add("www.mybank.example", new ProtectedURL("www.mybank.example", 20, true));
+            customized.sen_word_url_list.Add("mybank", set);
+            customized.sen_word_list.Add("mybank");
+            File.Delete("AutoProtecedDataBase.dat");
+
+            Update();
+            Assert.AreEqual(new object[] { "bank", "shop" }, new ArrayList(((ListBox)Control("listBox4")).Items).ToArray());
+            Assert.AreEqual(Text("hintTip10"), ((Label)Control("LicenseExpire")).Text);
+            Assert.IsTrue(File.Exists("AutoProtecedDataBase.dat"), "saved");
+            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("customized").Count > 0, 5000), "sent");
+            DataRowCollection rows = TestEnvironment.ServiceRows("customized");
+            Assert.AreEqual("www.mybank.example", rows[rows.Count - 1]["url"]);
+            // The report page offers the protected pages.
+            Assert.IsTrue(TestEnvironment.WaitFor(() => ((IList)((ComboBox)Control("comboBox1")).DataSource).Contains("127.0.0.1:8743/bank.html"), 3000), "report list");
+        }
+
+        [Test]
+        public void TheAutoProtectedTabShowsEachWordsPagesAndThresholds()
+        {
+            Update();
+            ((ListBox)Control("listBox4")).SelectedItem = "bank";
+            Assert.AreEqual(new object[] { "127.0.0.1:8743/bank.html" }, new ArrayList(((ListBox)Control("listBox5")).Items).ToArray());
+            Assert.AreEqual(80, ((TrackBar)Control("trackBar1")).Value);
+        }
+
+        [Test]
+        public void CustomizedWordsAndPagesAreAddedEditedAndDeleted()
+        {
+            DataBase customized = kernal.localDB.getCustomizedDataBase();
+            ListBox words = (ListBox)Control("listBox7"), pages = (ListBox)Control("listBox6");
+            using (Dialogs dialogs = new Dialogs("Yes"))
+            {
+                foreach (string word in new string[] { "Paypal", "bank", "PAYPAL" })
+                {
+                    Click("button1_Click");
+                    SenWordAdd add = OpenForm<SenWordAdd>();
+                    ((TextBox)TestEnvironment.Get(add, "txtSenWordAdd")).Text = word;
+                    TestEnvironment.Call(add, "btnSenWordAddOK_Click", null, EventArgs.Empty);
+                    TestEnvironment.WaitFor(() => dialogs.Messages.Count > 0, word == "PAYPAL" ? 2000 : 0);
+                    add.Close();
+                }
+                Assert.AreEqual(new object[] { "\"PAYPAL\"" + Text("hintTip7") }, dialogs.Messages.ToArray());
+                Assert.AreEqual(new object[] { "Paypal", "bank" }, new ArrayList(words.Items).ToArray());
+                Assert.AreEqual(new object[] { "bank", "Paypal" }, customized.sen_word_list.ToArray());
+
+                words.SelectedItem = "Paypal";
+                Click("button2_Click");
+                SenWordEdit edit = OpenForm<SenWordEdit>();
+                ((TextBox)TestEnvironment.Get(edit, "txtSenWordEdit")).Text = "Pay";
+                TestEnvironment.Call(edit, "btnSenWordEditOK_Click", null, EventArgs.Empty);
+                Assert.AreEqual(new object[] { "Pay", "bank" }, new ArrayList(words.Items).ToArray());
+                Assert.AreEqual(new object[] { "bank", "Pay" }, customized.sen_word_list.ToArray());
+                Assert.IsTrue(customized.sen_word_url_list.ContainsKey("Pay") && !customized.sen_word_url_list.ContainsKey("Paypal"));
+
+                Click("btnProtectAdd_Click");
+                ProtectWebAdd addPage = OpenForm<ProtectWebAdd>();
+                ((TextBox)TestEnvironment.Get(addPage, "txtProtectWebAdd")).Text = "www.pay.example";
+                TestEnvironment.Call(addPage, "btnProtectWebAddOK_Click", null, EventArgs.Empty);
+                ProtectedURLSet set = (ProtectedURLSet)customized.sen_word_url_list["Pay"];
+                Assert.AreEqual(80, ((TrackBar)Control("trackBar2")).Value);
+                ((NumericUpDown)Control("numericUpDown2")).Value = 70;
+                Assert.AreEqual(30, ((ProtectedURL)set["www.pay.example"]).emd);
+                ((TrackBar)Control("trackBar2")).Value = 90;
+                Assert.AreEqual(10, ((ProtectedURL)set["www.pay.example"]).emd);
+
+                Click("btnProtectEdit_Click");
+                ProtectWebEdit editPage = OpenForm<ProtectWebEdit>();
+                ((TextBox)TestEnvironment.Get(editPage, "txtProtectWebEdit")).Text = "www.pay2.example";
+                TestEnvironment.Call(editPage, "btnProtectWebEditOK_Click", null, EventArgs.Empty);
+                Assert.AreEqual(new object[] { "www.pay2.example" }, new ArrayList(pages.Items).ToArray());
+                Assert.AreEqual(10, ((ProtectedURL)set["www.pay2.example"]).emd);
+                Assert.IsFalse(set.Contains("www.pay.example"));
+
+                Click("btnProtectDelete_Click");
+                Assert.AreEqual(0, set.Count + pages.Items.Count);
+                words.SelectedItem = "Pay";
+                Click("button3_Click");
+                Assert.AreEqual(new object[] { "bank" }, new ArrayList(words.Items).ToArray());
+                Assert.AreEqual(new object[] { "bank" }, customized.sen_word_list.ToArray());
+                Assert.IsFalse(customized.sen_word_url_list.ContainsKey("Pay"));
+            }
+        }
+
+        [Test]
+        public void NetworkURLsFillTheMonitorsAndABlacklistedOneAlarmsAndFillsTheGrid()
+        {
+            kernal.localDB.UpdateWBList();
+            foreach (string line in new string[] { "1:>http://evil.example/login", "2:>http://www.pop.example/a", "3:>http://www.smtp.example/b" })
+                TestEnvironment.Call(kernal, "urlSniffer_OnUrlArrive", line);
+            TestEnvironment.WaitFor(() => false, 300);
+            Assert.AreEqual(new object[] { "http://evil.example/login" }, new ArrayList(((ListBox)Control("listBox1")).Items).ToArray());
+            Assert.AreEqual(new object[] { "http://www.pop.example/a" }, new ArrayList(((ListBox)Control("listBox2")).Items).ToArray());
+            Assert.AreEqual(new object[] { "http://www.smtp.example/b" }, new ArrayList(((ListBox)Control("listBox3")).Items).ToArray());
+            DataTable grid = (DataTable)((DataGrid)Control("dgURL")).DataSource;
+            Assert.AreEqual(new object[] { "127.0.0.1:8743/bank.html", "evil.example/login" }, grid.Rows[0].ItemArray);
+            Assert.AreEqual("evil.example/login", ((TextBox)TestEnvironment.Get(OpenForm<AlarmForm>(), "txtURL")).Text);
+        }
+
+        [Test]
+        public void TheHttpListKeepsTheNewestFiftyAndShowsAndHides()
+        {
+            for (int i = 0; i < 60; i++)
+                TestEnvironment.Call(console, "AddSuspectedURL", "1:>http://site" + i + ".example/");
+            ListBox http = (ListBox)Control("listBox1");
+            Assert.AreEqual(50, http.Items.Count);
+            Assert.AreEqual("http://site10.example/", http.Items[0]);
+            Click("menuItem3_Click");
+            ((TabControl)Control("tabControl1")).SelectedTab = (TabPage)Control("tabPage6");
+            ((TabControl)Control("tabControl2")).SelectedTab = (TabPage)Control("tabPage1");
+            TestEnvironment.Call(console, "lnkHTTPHide_LinkClicked", null, null);
+            Assert.IsFalse(http.Visible);
+            TestEnvironment.Call(console, "lnkHTTPShow_LinkClicked", null, null);
+            Assert.IsTrue(http.Visible);
+        }
+
+        [Test]
+        public void AReportedURLReachesTheServiceAndTextThatIsNoURLFails()
+        {
+            console.updateReportList();
+            TextBox url = (TextBox)Control("textBoxReportedURL"), info = (TextBox)Control("textBoxReportInfo");
+            url.Text = "not a url";
+            Click("btnPhishingReport_Click");
+            StringAssert.StartsWith("Fail to report", info.Text);
+
+            int reported = TestEnvironment.ServiceRows("suspected").Count;
+            url.Text = "http://www.phish.com/login.html";
+            ((ComboBox)Control("comboBox1")).SelectedIndex = 0;
+            Click("btnPhishingReport_Click");
+            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("suspected").Count > reported && info.Text.Contains("Reported at"), 5000));
+            DataRowCollection rows = TestEnvironment.ServiceRows("suspected");
+            Assert.AreEqual("http://www.phish.com/login.html", rows[rows.Count - 1]["url"]);
+            Assert.AreEqual("UnAssigned", rows[rows.Count - 1]["purl"]);
+        }
+
+        [Test]
+        public void ARefusedLicenceIsNotSavedAndDestroyingItClearsEveryCopy()
+        {
+            TextBox code = (TextBox)Control("textBoxLicenseCode");
+            Assert.AreEqual("TEST-ONLY", code.Text);
+            using (Dialogs dialogs = new Dialogs("Yes"))
+            {
+                Click("btnLicenseSave_Click");
+                Assert.IsTrue(code.Enabled);
+                code.Text = "NEW-CODE";
+                Click("btnLicenseSave_Click");
+                Assert.IsTrue(TestEnvironment.WaitFor(() => dialogs.Messages.Contains(Text("hintTip10")), 3000));
+                Assert.AreEqual("TEST-ONLY", kernal.localDB.getAutoProtectedDataBase().LicenseCode);
+
+                Click("button2_Click_1");
+                Assert.IsTrue(TestEnvironment.WaitFor(() => kernal.localDB.getAutoProtectedDataBase().LicenseCode == "" && TestEnvironment.ServiceRows("destroyed").Count > 0, 10000));
+                Assert.AreEqual(5, dialogs.Messages.Count);
+            }
+            Assert.AreEqual("", kernal.localDB.getDataBase().LicenseCode);
+            Assert.IsNull(Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ReasonableAntiPhishing"));
+            DataRowCollection destroyed = TestEnvironment.ServiceRows("destroyed");
+            Assert.AreEqual("TEST-ONLY", destroyed[destroyed.Count - 1]["license"]);
+        }
+
+        [Test]
+        public void ALanguageChangeReachesEveryTextAndIsKept()
+        {
+            ComboBox language = (ComboBox)Control("languageChoose");
+            try
+            {
+                language.SelectedIndex = 2;
+                Assert.AreEqual("カスタマイズ", ((TabPage)Control("tabPage9")).Text);
+                Assert.AreEqual("保護を停止", ((MenuItem)Control("menuItem10")).Text);
+                Assert.AreEqual("バージョン情報", ((LinkLabel)Control("lnkAbout")).Text);
+                Assert.AreEqual("jp-JP", File.ReadAllText("Language.cfg"));
+            }
+            finally
+            {
+                language.SelectedIndex = 0;
+            }
+            Assert.AreEqual("Customized", ((TabPage)Control("tabPage9")).Text);
+            Assert.AreEqual("", Text("no such key"));
+        }
+
+        [Test]
+        public void AboutOpensFromTheTrayAndFromTheLink()
+        {
+            Click("menuItem2_Click");
+            About about = OpenForm<About>();
+            Assert.AreEqual(((Label)Control("LicenseExpire")).Text, about.LicenseLabel.Text);
+            about.Close();
+            System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 200 };
+            string release = null;
+            close.Tick += delegate { About modal = OpenForm<About>(); if (modal != null) { release = modal.ReleaseLabel.Text; modal.Close(); } };
+            close.Start();
+            TestEnvironment.Call(console, "lnkAbout_LinkClicked", null, null);
+            close.Stop();
+            Assert.AreEqual(kernal.version.ToShortDateString(), release);
+        }
+
+        [Test]
+        public void HelpOpensTheHelpFileInTheViewer()
+        {
+            string viewer = Path.Combine(Path.GetTempPath(), "help-viewer.sh"), opened = Path.Combine(Path.GetTempPath(), "help-opened.txt");
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$*\" >> " + opened + "\n");
+            File.Delete(opened);
+            new System.Diagnostics.Process { StartInfo = { FileName = "chmod", Arguments = "+x " + viewer, UseShellExecute = false } }.Start();
+            System.Threading.Thread.Sleep(200);
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+            Click("menuItem8_Click");
+            TestEnvironment.Call(console, "lnkHelp_LinkClicked", null, null);
+            Assert.IsTrue(TestEnvironment.WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2, 5000));
+            foreach (string line in File.ReadAllLines(opened))
+                StringAssert.EndsWith("Reasonable Anti-Phishing Help.chm", line);
+        }
+    }
+}
