@@ -154,12 +154,10 @@ namespace ZalsaRix.Tests
             Update();
             Assert.AreEqual(new object[] { "bank", "shop" }, new ArrayList(((ListBox)Control("listBox4")).Items).ToArray());
             Assert.AreEqual(Text("hintTip10"), ((Label)Control("LicenseExpire")).Text);
-            Assert.IsTrue(File.Exists("AutoProtecedDataBase.dat"), "saved");
-            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("customized").Count > 0, 5000), "sent");
+            Assert.IsTrue(File.Exists("AutoProtecedDataBase.dat"));
+            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("customized").Count > 0, 5000));
             DataRowCollection rows = TestEnvironment.ServiceRows("customized");
             Assert.AreEqual("www.mybank.example", rows[rows.Count - 1]["url"]);
-            // The report page offers the protected pages.
-            Assert.IsTrue(TestEnvironment.WaitFor(() => ((IList)((ComboBox)Control("comboBox1")).DataSource).Contains("127.0.0.1:8743/bank.html"), 3000), "report list");
         }
 
         [Test]

@@ -12,16 +12,7 @@ namespace ZalsaRix
         /// </summary>
         public static string RemoveProtocol(string url)
         {
-            int index = url.LastIndexOf("://");
-            if (index >= 0)
-            {
-                url = url.Substring(index + 3);
-            }
-            if (url.EndsWith("/"))
-            {
-                url = url.Substring(0, url.Length - 1);
-            }
-            return url;
+            return AlneTix.LocalDB.LocalDB.RemoveProtocol(url);
         }
 
         /// <summary>

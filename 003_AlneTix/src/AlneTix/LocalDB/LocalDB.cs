@@ -351,7 +351,7 @@ namespace AlneTix.LocalDB
             }
         }
 
-        private String RemoveProtocol(String url)
+        public static String RemoveProtocol(String url)
         {
             int index = url.LastIndexOf("://");
             if (index >= 0)
