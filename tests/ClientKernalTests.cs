@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -18,7 +16,6 @@ namespace ZalsaRix.Tests
     {
         private ClientKernal kernal;
         private ArrayList suspected, detected, strict, soft;
-        private bool remindUpdate;
 
         [SetUp]
         public void SetUp()
@@ -33,7 +30,7 @@ namespace ZalsaRix.Tests
             kernal.OnAddDetectedPhishingURL += delegate (string protectedURL, string url) { detected.Add(protectedURL + " " + url); };
             kernal.OnShowStrictAlarm += delegate (string url) { strict.Add(url); };
             kernal.OnShowSoftAlarm += delegate (string url) { soft.Add(url); };
-            kernal.OnRemindUpdate += delegate { remindUpdate = true; };
+            kernal.OnRemindUpdate += delegate { };
             kernal.OnNewUpdateProgressInfo += delegate { };
             kernal.OnRefreshConsoleData += delegate { };
             kernal.OnCheckLicense += delegate { };
@@ -66,7 +63,7 @@ namespace ZalsaRix.Tests
             Send(8742, "1:bank>" + pages + "safe.html\n" + "1:bank>http://www.good.example/x\n" + "1:bank>" + pages + "bank.html\n"
                 + "1:bank>http://evil.example/login\n" + "1:bank>" + pages + "fake-bank.html\n" + "1:shop>" + pages + "fake-shop.html\n" + "1:bank>" + pages + "news.html\n");
 
-            Assert.IsTrue(TestEnvironment.WaitFor(() => detected.Count >= 3 && suspected.Count >= 4 && TestEnvironment.ServiceRows("suspected").Count > reported, 60000), "detected: " + detected.Count);
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return detected.Count >= 3 && suspected.Count >= 4 && TestEnvironment.ServiceRows("suspected").Count > reported; }, 60000), "detected: " + detected.Count);
             Thread.Sleep(2000);
             string[] all = (string[])suspected.ToArray(typeof(string));
             Array.Sort(all);
@@ -86,38 +83,18 @@ namespace ZalsaRix.Tests
         }
 
         [Test]
-        public void HttpRequestsAndMailURLsReachTheMonitorsAndABlacklistedOneAlarms()
+        public void ABrokenBrowserConnectionLeavesTheDetectorRunning()
         {
-            TcpListener web = new TcpListener(IPAddress.Loopback, 80), pop3 = new TcpListener(IPAddress.Loopback, 110), smtp = new TcpListener(IPAddress.Loopback, 25);
-            web.Start(); pop3.Start(); smtp.Start();
-            try
-            {
-                Send(80, "GET /login HTTP/1.1\r\nHost: evil.example\r\nAccept: */*\r\n\r\n");
-                using (TcpClient mailbox = new TcpClient("127.0.0.1", 110))
-                using (TcpClient server = pop3.AcceptTcpClient())
-                {
-                    byte[] mail = Encoding.ASCII.GetBytes("+OK\r\nSubject: your account\r\n\r\nPlease log in at http://www.pop.example/verify now.\r\n.\r\n");
-                    server.GetStream().Write(mail, 0, mail.Length);
-                    mailbox.GetStream().Read(new byte[512], 0, 512);
-                }
-                Send(25, "DATA\r\nSee www.smtp.example/offer and http://192.168.1.1/x\r\n.\r\n");
-                Assert.IsTrue(TestEnvironment.WaitFor(() => suspected.Count >= 3, 5000));
-                Thread.Sleep(500);
-                Assert.AreEqual(new string[] { "1:>http://evil.example/login", "2:>http://www.pop.example/verify", "3:>www.smtp.example/offer" }, suspected.ToArray());
-                Assert.AreEqual(new string[] { "127.0.0.1:8743/bank.html evil.example/login" }, detected.ToArray());
-                Assert.AreEqual(new string[] { "evil.example/login" }, strict.ToArray());
-            }
-            finally
-            {
-                web.Stop(); pop3.Stop(); smtp.Stop();
-            }
-        }
-
-        [Test]
-        public void ANewerProgramAtTheServiceRemindsTheUser()
-        {
-            // The service stand-in's program version is 2008-01-01, the program's 2007-04-13.
-            Assert.IsTrue(remindUpdate);
+            TcpClient browser = new TcpClient("127.0.0.1", 8742);
+            byte[] data = Encoding.ASCII.GetBytes("1:none>http://www.news-daily.example/a.html\n");
+            browser.GetStream().Write(data, 0, data.Length);
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return suspected.Count == 1; }, 5000));
+            // A browser that crashes resets its connection (TcpClient.Close would end it first).
+            browser.LingerState = new LingerOption(true, 0);
+            browser.Client.Close();
+            Send(8742, "1:none>http://www.news-daily.example/b.html\n");
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return suspected.Count == 2; }, 5000));
+            Assert.AreEqual("1:none>http://www.news-daily.example/b.html", suspected[1]);
         }
     }
 }

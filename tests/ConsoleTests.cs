@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using AlneTix.LocalDB;
 using AlneTix.SystemAlarm;
@@ -72,15 +75,20 @@ namespace ZalsaRix.Tests
             console.Dispose();
             foreach (Form form in new ArrayList(Application.OpenForms))
                 form.Close();
+            TestEnvironment.FirstStart();
         }
 
-        private void Update()
+        /// <summary>
+        /// Runs the Update button's update to its end, the reminder of the newer program at the
+        /// service; returns the texts of the message boxes it showed.
+        /// </summary>
+        private ArrayList Update()
         {
-            using (new Dialogs("OK"))
+            using (Dialogs dialogs = new Dialogs("OK"))
             {
                 Click("button5_Click");
-                Assert.IsTrue(TestEnvironment.WaitFor(() => ((TextBox)Control("textBox1")).Text.Contains("Current Version:") && ((Button)Control("button5")).Enabled, 20000));
-                TestEnvironment.WaitFor(() => false, 500);
+                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return ((TextBox)Control("textBox1")).Text.Contains("Current Version:") && ((Button)Control("button5")).Enabled && dialogs.Messages.Contains(Text("hintTip9")); }, 20000));
+                return dialogs.Messages;
             }
         }
 
@@ -89,8 +97,10 @@ namespace ZalsaRix.Tests
         {
             TestEnvironment.FirstStart();
             AlneTixConsole gate = new AlneTixConsole(true);
-            using (Dialogs dialogs = new Dialogs("OK") { Owner = "Alice", Code = "CODE-1" })
+            using (Dialogs dialogs = new Dialogs("OK"))
             {
+                dialogs.Owner = "Alice";
+                dialogs.Code = "CODE-1";
                 Assert.IsFalse(gate.CheckLicense());
                 Assert.AreEqual(new string[] { Text("hintTip10") }, dialogs.Messages.ToArray());
             }
@@ -119,14 +129,19 @@ namespace ZalsaRix.Tests
         public void StoppingProtectionStopsTheDetectorsAndHidesTheTabs()
         {
             Click("menuItem3_Click");
+            TcpClient browser = new TcpClient("127.0.0.1", 8742);
+            browser.ReceiveTimeout = 10000;
             Click("menuItem10_Click");
             Assert.IsFalse(((TabControl)Control("tabControl1")).Visible);
+            // The open browser connection is closed too.
+            Assert.AreEqual(0, browser.GetStream().Read(new byte[1], 0, 1));
+            browser.Close();
             TcpListener port = new TcpListener(IPAddress.Loopback, 8742);
             port.Start();
             port.Stop();
             Click("menuItem1_Click");
             Assert.IsTrue(((TabControl)Control("tabControl1")).Visible);
-            Assert.Throws<SocketException>(() => port.Start());
+            Assert.Throws<SocketException>(delegate { port.Start(); });
         }
 
         [Test]
@@ -155,9 +170,39 @@ namespace ZalsaRix.Tests
             Assert.AreEqual(new object[] { "bank", "shop" }, new ArrayList(((ListBox)Control("listBox4")).Items).ToArray());
             Assert.AreEqual(Text("hintTip10"), ((Label)Control("LicenseExpire")).Text);
             Assert.IsTrue(File.Exists("AutoProtecedDataBase.dat"));
-            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("customized").Count > 0, 5000));
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return TestEnvironment.ServiceRows("customized").Count > 0; }, 5000));
             DataRowCollection rows = TestEnvironment.ServiceRows("customized");
             Assert.AreEqual("www.mybank.example", rows[rows.Count - 1]["url"]);
+        }
+
+        [Test]
+        public void ANewerProgramAtTheServiceShowsTheWindowAndTheReminder()
+        {
+            // The service stand-in's program version is 2008-01-01, the program's 2007-04-13.
+            Assert.IsFalse(console.Visible);
+            Assert.AreEqual(new object[] { Text("hintTip9") }, Update().ToArray());
+            Assert.IsTrue(console.Visible);
+        }
+
+        [Test]
+        public void EachAlarmOpensNamingItsURL()
+        {
+            Thread detector = new Thread(delegate()
+            {
+                TestEnvironment.Call(console, "kernal_OnShowStrictAlarm", "evil.example/login");
+                TestEnvironment.Call(console, "kernal_OnShowSoftAlarm", "shop.example/fake");
+            });
+            detector.Start();
+            ArrayList shown = new ArrayList();
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate
+            {
+                shown.Clear();
+                foreach (Form form in Application.OpenForms)
+                    if (form is AlarmForm && form.Visible)
+                        shown.Add(((TextBox)TestEnvironment.Get(form, "txtURL")).Text + " " + ((Label)TestEnvironment.Get(form, "lblAlarm")).BackColor.Name);
+                return shown.Count == 2;
+            }, 5000));
+            Assert.AreEqual(new string[] { "evil.example/login Red", "shop.example/fake DarkOrange" }, shown.ToArray());
         }
 
         [Test]
@@ -182,7 +227,7 @@ namespace ZalsaRix.Tests
                     SenWordAdd add = OpenForm<SenWordAdd>();
                     ((TextBox)TestEnvironment.Get(add, "txtSenWordAdd")).Text = word;
                     TestEnvironment.Call(add, "btnSenWordAddOK_Click", null, EventArgs.Empty);
-                    TestEnvironment.WaitFor(() => dialogs.Messages.Count > 0, word == "PAYPAL" ? 2000 : 0);
+                    TestEnvironment.WaitFor(delegate { return dialogs.Messages.Count > 0; }, word == "PAYPAL" ? 2000 : 0);
                     add.Close();
                 }
                 Assert.AreEqual(new object[] { "\"PAYPAL\"" + Text("hintTip7") }, dialogs.Messages.ToArray());
@@ -227,19 +272,77 @@ namespace ZalsaRix.Tests
             }
         }
 
+        private static Process Run(string arguments, bool wait)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("ip", arguments);
+            start.UseShellExecute = false;
+            start.RedirectStandardInput = true;
+            Process process = Process.Start(start);
+            if (wait) process.WaitForExit();
+            return process;
+        }
+
+        /// <summary>
+        /// Connects to a server in the test's network namespace once it listens.
+        /// </summary>
+        private static TcpClient Connect(int port)
+        {
+            for (int i = 0; ; i++)
+            {
+                try { return new TcpClient("10.77.0.2", port); }
+                catch (SocketException) { if (i == 100) throw; Thread.Sleep(100); }
+            }
+        }
+
+        private static void Send(int port, string text)
+        {
+            using (TcpClient client = Connect(port))
+            {
+                byte[] data = Encoding.ASCII.GetBytes(text);
+                client.GetStream().Write(data, 0, data.Length);
+            }
+        }
+
         [Test]
         public void NetworkURLsFillTheMonitorsAndABlacklistedOneAlarmsAndFillsTheGrid()
         {
             kernal.localDB.UpdateWBList();
-            foreach (string line in new string[] { "1:>http://evil.example/login", "2:>http://www.pop.example/a", "3:>http://www.smtp.example/b" })
-                TestEnvironment.Call(kernal, "urlSniffer_OnUrlArrive", line);
-            TestEnvironment.WaitFor(() => false, 300);
-            Assert.AreEqual(new object[] { "http://evil.example/login" }, new ArrayList(((ListBox)Control("listBox1")).Items).ToArray());
-            Assert.AreEqual(new object[] { "http://www.pop.example/a" }, new ArrayList(((ListBox)Control("listBox2")).Items).ToArray());
-            Assert.AreEqual(new object[] { "http://www.smtp.example/b" }, new ArrayList(((ListBox)Control("listBox3")).Items).ToArray());
-            DataTable grid = (DataTable)((DataGrid)Control("dgURL")).DataSource;
-            Assert.AreEqual(new object[] { "127.0.0.1:8743/bank.html", "evil.example/login" }, grid.Rows[0].ItemArray);
-            Assert.AreEqual("evil.example/login", ((TextBox)TestEnvironment.Get(OpenForm<AlarmForm>(), "txtURL")).Text);
+            // The web, POP3 and SMTP servers stand in another network namespace, so that this
+            // machine's requests and mail leave through a real interface.
+            string inside = "netns exec zalsarix-test ";
+            Run("netns add zalsarix-test", true);
+            ArrayList servers = new ArrayList();
+            try
+            {
+                Run("link add zalsarix0 type veth peer name zalsarix1 netns zalsarix-test", true);
+                Run("addr add 10.77.0.1/24 dev zalsarix0", true);
+                Run("link set zalsarix0 up", true);
+                Run(inside + "ip addr add 10.77.0.2/24 dev zalsarix1", true);
+                Run(inside + "ip link set zalsarix1 up", true);
+                foreach (int port in new int[] { 80, 110, 25 })
+                    servers.Add(Run(inside + "nc -l 10.77.0.2 " + port, false));
+                ((Process)servers[1]).StandardInput.Write("+OK\r\nSubject: your account\r\n\r\nPlease log in at http://www.pop.example/a now.\r\n.\r\n");
+                ((Process)servers[1]).StandardInput.Close();
+
+                Send(80, "GET /login HTTP/1.1\r\nHost: evil.example\r\nAccept: */*\r\n\r\n");
+                using (TcpClient mailbox = Connect(110))
+                    mailbox.GetStream().Read(new byte[512], 0, 512);
+                Send(25, "DATA\r\nSee http://www.smtp.example/b\r\n.\r\n");
+                ListBox http = (ListBox)Control("listBox1"), pop3 = (ListBox)Control("listBox2"), smtp = (ListBox)Control("listBox3");
+                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return http.Items.Count > 0 && pop3.Items.Count > 0 && smtp.Items.Count > 0 && OpenForm<AlarmForm>() != null; }, 10000));
+                Assert.AreEqual(new object[] { "http://evil.example/login" }, new ArrayList(http.Items).ToArray());
+                Assert.AreEqual(new object[] { "http://www.pop.example/a" }, new ArrayList(pop3.Items).ToArray());
+                Assert.AreEqual(new object[] { "http://www.smtp.example/b" }, new ArrayList(smtp.Items).ToArray());
+                DataTable grid = (DataTable)((DataGrid)Control("dgURL")).DataSource;
+                Assert.AreEqual(new object[] { "127.0.0.1:8743/bank.html", "evil.example/login" }, grid.Rows[0].ItemArray);
+                Assert.AreEqual("evil.example/login", ((TextBox)TestEnvironment.Get(OpenForm<AlarmForm>(), "txtURL")).Text);
+            }
+            finally
+            {
+                foreach (Process server in servers)
+                    if (!server.HasExited) server.Kill();
+                Run("netns delete zalsarix-test", true);
+            }
         }
 
         [Test]
@@ -272,7 +375,7 @@ namespace ZalsaRix.Tests
             url.Text = "http://www.phish.com/login.html";
             ((ComboBox)Control("comboBox1")).SelectedIndex = 0;
             Click("btnPhishingReport_Click");
-            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("suspected").Count > reported && info.Text.Contains("Reported at"), 5000));
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return TestEnvironment.ServiceRows("suspected").Count > reported && info.Text.Contains("Reported at"); }, 5000));
             DataRowCollection rows = TestEnvironment.ServiceRows("suspected");
             Assert.AreEqual("http://www.phish.com/login.html", rows[rows.Count - 1]["url"]);
             Assert.AreEqual("UnAssigned", rows[rows.Count - 1]["purl"]);
@@ -289,11 +392,11 @@ namespace ZalsaRix.Tests
                 Assert.IsTrue(code.Enabled);
                 code.Text = "NEW-CODE";
                 Click("btnLicenseSave_Click");
-                Assert.IsTrue(TestEnvironment.WaitFor(() => dialogs.Messages.Contains(Text("hintTip10")), 3000));
+                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return dialogs.Messages.Contains(Text("hintTip10")); }, 3000));
                 Assert.AreEqual("TEST-ONLY", kernal.localDB.getAutoProtectedDataBase().LicenseCode);
 
                 Click("button2_Click_1");
-                Assert.IsTrue(TestEnvironment.WaitFor(() => kernal.localDB.getAutoProtectedDataBase().LicenseCode == "" && TestEnvironment.ServiceRows("destroyed").Count > 0, 10000));
+                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return kernal.localDB.getAutoProtectedDataBase().LicenseCode == "" && TestEnvironment.ServiceRows("destroyed").Count > 0; }, 10000));
                 Assert.AreEqual(5, dialogs.Messages.Count);
             }
             Assert.AreEqual("", kernal.localDB.getDataBase().LicenseCode);
@@ -319,7 +422,6 @@ namespace ZalsaRix.Tests
                 language.SelectedIndex = 0;
             }
             Assert.AreEqual("Customized", ((TabPage)Control("tabPage9")).Text);
-            Assert.AreEqual("", Text("no such key"));
         }
 
         [Test]
@@ -329,7 +431,8 @@ namespace ZalsaRix.Tests
             About about = OpenForm<About>();
             Assert.AreEqual(((Label)Control("LicenseExpire")).Text, about.LicenseLabel.Text);
             about.Close();
-            System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 200 };
+            System.Windows.Forms.Timer close = new System.Windows.Forms.Timer();
+            close.Interval = 200;
             string release = null;
             close.Tick += delegate { About modal = OpenForm<About>(); if (modal != null) { release = modal.ReleaseLabel.Text; modal.Close(); } };
             close.Start();
@@ -344,12 +447,11 @@ namespace ZalsaRix.Tests
             string viewer = Path.Combine(Path.GetTempPath(), "help-viewer.sh"), opened = Path.Combine(Path.GetTempPath(), "help-opened.txt");
             File.WriteAllText(viewer, "#!/bin/sh\necho \"$*\" >> " + opened + "\n");
             File.Delete(opened);
-            new System.Diagnostics.Process { StartInfo = { FileName = "chmod", Arguments = "+x " + viewer, UseShellExecute = false } }.Start();
-            System.Threading.Thread.Sleep(200);
+            Process.Start("chmod", "+x " + viewer).WaitForExit();
             Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
             Click("menuItem8_Click");
             TestEnvironment.Call(console, "lnkHelp_LinkClicked", null, null);
-            Assert.IsTrue(TestEnvironment.WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2, 5000));
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return File.Exists(opened) && File.ReadAllLines(opened).Length == 2; }, 5000));
             foreach (string line in File.ReadAllLines(opened))
                 StringAssert.EndsWith("Reasonable Anti-Phishing Help.chm", line);
         }

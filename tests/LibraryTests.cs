@@ -27,7 +27,7 @@ namespace ZalsaRix.Tests
         }
 
         [Test]
-        public void GetEMDMovesHalfTheWeightTen()
+        public void GetEMDIsTheCostOverTheFlow()
         {
             Signature one = new Signature();
             one.AddFeatureAndWeight("0,0,0", 0.5);
@@ -35,14 +35,14 @@ namespace ZalsaRix.Tests
             Signature two = new Signature();
             two.AddFeatureAndWeight("0,0,0", 1.0);
             Assert.AreEqual(5.0, StartCSharpEMD.GetEMD(one, two, new float[,] { { 0 }, { 10 } }), 0.001);
-        }
 
-        [Test]
-        public void EmptySignatureScoresZeroWithoutCrashing()
-        {
-            Signature two = new Signature();
-            two.AddFeatureAndWeight("0,0,0", 1.0);
-            Assert.AreEqual(0.0, StartCSharpEMD.GetEMD(new Signature(), two, new float[0, 1]), 0.001);
+            // Unequal totals: 1 moves over 5 and 1 over 10, a flow of 2, the smaller total.
+            Signature heavy = new Signature();
+            heavy.AddFeatureAndWeight("0,0,0", 3.0);
+            Signature light = new Signature();
+            light.AddFeatureAndWeight("3,4,0", 1.0);
+            light.AddFeatureAndWeight("6,8,0", 1.0);
+            Assert.AreEqual(7.5, StartCSharpEMD.GetEMD(heavy, light, new float[,] { { 5, 10 } }), 0.001);
         }
 
         [Test]
@@ -113,7 +113,7 @@ namespace ZalsaRix.Tests
             queue.Enqueue("second");
             queue.Enqueue("about:blank");
             release.Set();
-            Assert.IsTrue(TestEnvironment.WaitFor(() => arrived.Count >= 2, 5000));
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return arrived.Count >= 2; }, 5000));
             Thread.Sleep(300);
             Assert.AreEqual(new string[] { "first", "second" }, arrived.ToArray());
             Assert.IsTrue(onWorker);

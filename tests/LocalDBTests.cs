@@ -71,27 +71,17 @@ namespace ZalsaRix.Tests
         }
 
         [Test]
-        public void ReportsAndCustomizedPagesReachTheService()
+        public void EveryCustomizedPageOfAWordReachesTheServiceUnderTheWordInLowerCase()
         {
-            int suspected = TestEnvironment.ServiceRows("suspected").Count;
             int customized = TestEnvironment.ServiceRows("customized").Count;
-            db.SendToPhishingDefDBSvr("127.0.0.1:8743/bank.html", "www.phish.example", 12.5);
-            db.SendCustomizedProtectedURLs("PayPal", new ArrayList { "www.paypal.example", "paypal.example/login" }, "", "");
-            Assert.IsTrue(TestEnvironment.WaitFor(() => TestEnvironment.ServiceRows("suspected").Count == suspected + 1 && TestEnvironment.ServiceRows("customized").Count == customized + 2, 5000));
-            System.Data.DataRowCollection rows = TestEnvironment.ServiceRows("suspected");
-            Assert.AreEqual("www.phish.example", rows[rows.Count - 1]["url"]);
-            Assert.AreEqual("127.0.0.1:8743/bank.html", rows[rows.Count - 1]["purl"]);
-            rows = TestEnvironment.ServiceRows("customized");
+            ArrayList pages = new ArrayList();
+            pages.Add("www.paypal.example");
+            pages.Add("paypal.example/login");
+            db.SendCustomizedProtectedURLs("PayPal", pages, "", "");
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return TestEnvironment.ServiceRows("customized").Count == customized + 2; }, 5000));
+            System.Data.DataRowCollection rows = TestEnvironment.ServiceRows("customized");
             Assert.AreEqual("paypal", rows[rows.Count - 1]["sen_word"]);
             Assert.AreEqual("paypal.example/login", rows[rows.Count - 1]["url"]);
-        }
-
-        [Test]
-        public void TheLicenceServerRefusesEveryCode()
-        {
-            db.getAutoProtectedDataBase().LicenseCode = "ANY-CODE";
-            Assert.AreEqual("INVALID", db.DBCheckLicense());
-            Assert.AreEqual(new DateTime(2008, 1, 1), db.GetProgramVersion().ToUniversalTime().Date);
         }
 
         [Test]

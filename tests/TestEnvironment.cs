@@ -52,7 +52,9 @@ namespace ZalsaRix.Tests
             pages = new HttpListener();
             pages.Prefixes.Add(Pages);
             pages.Start();
-            new Thread(ServePages) { IsBackground = true }.Start();
+            Thread server = new Thread(ServePages);
+            server.IsBackground = true;
+            server.Start();
 
             ServiceData = Path.Combine(Path.GetTempPath(), "ZalsaRix.Tests.PhishingDefService.xml");
             File.Copy(Path.Combine("TestData", "PhishingDefService.xml"), ServiceData, true);
@@ -83,7 +85,9 @@ namespace ZalsaRix.Tests
 
         public static Process StartService(int port, string data)
         {
-            Process p = Process.Start(new ProcessStartInfo("mono", "PhishingDefService.exe " + port + " \"" + data + "\"") { UseShellExecute = false });
+            ProcessStartInfo start = new ProcessStartInfo("mono", "PhishingDefService.exe " + port + " \"" + data + "\"");
+            start.UseShellExecute = false;
+            Process p = Process.Start(start);
             for (int i = 0; i < 100; i++)
             {
                 try { new TcpClient("127.0.0.1", port).Close(); return p; }

@@ -818,7 +818,7 @@ namespace ZalsaRix
 			// 
 			this.btnPhishingReport.Location = new System.Drawing.Point(448, 48);
 			this.btnPhishingReport.Name = "btnPhishingReport";
-			this.btnPhishingReport.Size = new System.Drawing.Size(75, 19);
+			this.btnPhishingReport.Size = new System.Drawing.Size(75, 23);
 			this.btnPhishingReport.TabIndex = 4;
 			this.btnPhishingReport.Click += new System.EventHandler(this.btnPhishingReport_Click);
 			// 

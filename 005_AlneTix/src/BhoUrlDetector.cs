@@ -30,6 +30,7 @@ namespace AlneTix.BhoUrlDetector
         private string path;
         private URLQueue urlQueue = new URLQueue();
         private TcpListener listener;
+        private ArrayList browsers = ArrayList.Synchronized(new ArrayList());
 
         public BhoUrlDetector(string path)
         {
@@ -54,6 +55,8 @@ namespace AlneTix.BhoUrlDetector
         public void StopDetector()
         {
             listener.Stop();
+            foreach (TcpClient browser in browsers.ToArray())
+                browser.Close();
         }
 
         private void AcceptReports(object state)
@@ -64,6 +67,7 @@ namespace AlneTix.BhoUrlDetector
                 while (true)
                 {
                     TcpClient browser = acceptor.AcceptTcpClient();
+                    browsers.Add(browser);
                     Thread readThread = new Thread(new ParameterizedThreadStart(ReadReports));
                     readThread.IsBackground = true;
                     readThread.Start(browser);
@@ -77,15 +81,31 @@ namespace AlneTix.BhoUrlDetector
 
         private void ReadReports(object state)
         {
-            using (TcpClient browser = (TcpClient)state)
-            using (StreamReader reader = new StreamReader(browser.GetStream()))
+            TcpClient browser = (TcpClient)state;
+            try
             {
-                string line;
-                while ((line = reader.ReadLine()) != null)
+                using (StreamReader reader = new StreamReader(browser.GetStream()))
                 {
-                    if (line.Length > 0)
-                        urlQueue.Enqueue(line);
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        if (line.Length > 0)
+                            urlQueue.Enqueue(line);
+                    }
                 }
+            }
+            catch (IOException)
+            {
+                // The browser's connection broke.
+            }
+            catch (ObjectDisposedException)
+            {
+                // StopDetector closed the connection.
+            }
+            finally
+            {
+                browsers.Remove(browser);
+                browser.Close();
             }
         }
 

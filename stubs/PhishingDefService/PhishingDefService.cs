@@ -92,7 +92,9 @@ namespace PhishingDefService
                 {
                     XmlSerializerNamespaces none = new XmlSerializerNamespaces();
                     none.Add("", Ns);
-                    new XmlSerializer(result.GetType(), new XmlRootAttribute(call.LocalName + "Result") { Namespace = Ns }).Serialize(writer, result, none);
+                    XmlRootAttribute root = new XmlRootAttribute(call.LocalName + "Result");
+                    root.Namespace = Ns;
+                    new XmlSerializer(result.GetType(), root).Serialize(writer, result, none);
                 }
                 writer.WriteEndElement();
                 writer.WriteEndElement();

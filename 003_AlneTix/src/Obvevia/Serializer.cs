@@ -1,26 +1,19 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Runtime.Serialization.Formatters.Soap;
 
 namespace Obvevia
 {
     /// <summary>
-    /// Saves objects to files or bytes and reads them back, in binary or SOAP form.
+    /// Saves objects to files or bytes and reads them back, in binary form.
     /// </summary>
     public class Serializer
     {
-        private static IFormatter GetFormatter(bool isBinary)
-        {
-            return isBinary ? (IFormatter)new BinaryFormatter() : new SoapFormatter();
-        }
-
         public static void SerializeObject(object obj, string fileName, bool isBinary)
         {
             using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
             {
-                GetFormatter(isBinary).Serialize(stream, obj);
+                new BinaryFormatter().Serialize(stream, obj);
             }
         }
 
@@ -28,7 +21,7 @@ namespace Obvevia
         {
             using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
-                return GetFormatter(isBinary).Deserialize(stream);
+                return new BinaryFormatter().Deserialize(stream);
             }
         }
 
