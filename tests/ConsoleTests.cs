@@ -277,6 +277,7 @@ namespace ZalsaRix.Tests
             ProcessStartInfo start = new ProcessStartInfo("ip", arguments);
             start.UseShellExecute = false;
             start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
             Process process = Process.Start(start);
             if (wait) process.WaitForExit();
             return process;

@@ -77,6 +77,10 @@ namespace AlneTix.BhoUrlDetector
             {
                 // StopDetector closed the listener.
             }
+            catch (ObjectDisposedException)
+            {
+                // StopDetector closed the listener before it was first waited on.
+            }
         }
 
         private void ReadReports(object state)
