@@ -77,9 +77,9 @@ namespace AlneTix.BhoUrlDetector
             {
                 // StopDetector closed the listener.
             }
-            catch (ObjectDisposedException)
+            catch (InvalidOperationException)
             {
-                // StopDetector closed the listener before it was first waited on.
+                // StopDetector stopped the listener before it was waited on.
             }
         }
 
@@ -102,7 +102,7 @@ namespace AlneTix.BhoUrlDetector
             {
                 // The browser's connection broke.
             }
-            catch (ObjectDisposedException)
+            catch (InvalidOperationException)
             {
                 // StopDetector closed the connection.
             }
