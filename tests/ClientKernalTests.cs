@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using NUnit.Framework;
 
@@ -49,10 +48,7 @@ namespace ZalsaRix.Tests
         private static void Send(int port, string text)
         {
             using (TcpClient client = new TcpClient("127.0.0.1", port))
-            {
-                byte[] data = Encoding.ASCII.GetBytes(text);
-                client.GetStream().Write(data, 0, data.Length);
-            }
+                TestEnvironment.Write(client, text);
         }
 
         [Test]
@@ -86,8 +82,7 @@ namespace ZalsaRix.Tests
         public void ABrokenBrowserConnectionLeavesTheDetectorRunning()
         {
             TcpClient browser = new TcpClient("127.0.0.1", 8742);
-            byte[] data = Encoding.ASCII.GetBytes("1:none>http://www.news-daily.example/a.html\n");
-            browser.GetStream().Write(data, 0, data.Length);
+            TestEnvironment.Write(browser, "1:none>http://www.news-daily.example/a.html\n");
             Assert.IsTrue(TestEnvironment.WaitFor(delegate { return suspected.Count == 1; }, 5000));
             // A browser that crashes resets its connection (TcpClient.Close would end it first).
             browser.LingerState = new LingerOption(true, 0);

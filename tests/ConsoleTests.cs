@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using AlneTix.LocalDB;
@@ -283,27 +282,6 @@ namespace ZalsaRix.Tests
             return process;
         }
 
-        /// <summary>
-        /// Connects to a server in the test's network namespace once it listens.
-        /// </summary>
-        private static TcpClient Connect(int port)
-        {
-            for (int i = 0; ; i++)
-            {
-                try { return new TcpClient("10.77.0.2", port); }
-                catch (SocketException) { if (i == 100) throw; Thread.Sleep(100); }
-            }
-        }
-
-        private static void Send(int port, string text)
-        {
-            using (TcpClient client = Connect(port))
-            {
-                byte[] data = Encoding.ASCII.GetBytes(text);
-                client.GetStream().Write(data, 0, data.Length);
-            }
-        }
-
         [Test]
         public void NetworkURLsFillTheMonitorsAndABlacklistedOneAlarmsAndFillsTheGrid()
         {
@@ -325,10 +303,12 @@ namespace ZalsaRix.Tests
                 ((Process)servers[1]).StandardInput.Write("+OK\r\nSubject: your account\r\n\r\nPlease log in at http://www.pop.example/a now.\r\n.\r\n");
                 ((Process)servers[1]).StandardInput.Close();
 
-                Send(80, "GET /login HTTP/1.1\r\nHost: evil.example\r\nAccept: */*\r\n\r\n");
-                using (TcpClient mailbox = Connect(110))
+                using (TcpClient web = TestEnvironment.Connect("10.77.0.2", 80))
+                    TestEnvironment.Write(web, "GET /login HTTP/1.1\r\nHost: evil.example\r\nAccept: */*\r\n\r\n");
+                using (TcpClient mailbox = TestEnvironment.Connect("10.77.0.2", 110))
                     mailbox.GetStream().Read(new byte[512], 0, 512);
-                Send(25, "DATA\r\nSee http://www.smtp.example/b\r\n.\r\n");
+                using (TcpClient mail = TestEnvironment.Connect("10.77.0.2", 25))
+                    TestEnvironment.Write(mail, "DATA\r\nSee http://www.smtp.example/b\r\n.\r\n");
                 ListBox http = (ListBox)Control("listBox1"), pop3 = (ListBox)Control("listBox2"), smtp = (ListBox)Control("listBox3");
                 Assert.IsTrue(TestEnvironment.WaitFor(delegate { return http.Items.Count > 0 && pop3.Items.Count > 0 && smtp.Items.Count > 0 && OpenForm<AlarmForm>() != null; }, 10000));
                 Assert.AreEqual(new object[] { "http://evil.example/login" }, new ArrayList(http.Items).ToArray());

@@ -88,12 +88,26 @@ namespace ZalsaRix.Tests
             ProcessStartInfo start = new ProcessStartInfo("mono", "PhishingDefService.exe " + port + " \"" + data + "\"");
             start.UseShellExecute = false;
             Process p = Process.Start(start);
-            for (int i = 0; i < 100; i++)
+            Connect("127.0.0.1", port).Close();
+            return p;
+        }
+
+        /// <summary>
+        /// Connects to a server once it listens, at most 10 s after the first try.
+        /// </summary>
+        public static TcpClient Connect(string host, int port)
+        {
+            for (int i = 0; ; i++)
             {
-                try { new TcpClient("127.0.0.1", port).Close(); return p; }
-                catch (SocketException) { Thread.Sleep(100); }
+                try { return new TcpClient(host, port); }
+                catch (SocketException) { if (i == 100) throw; Thread.Sleep(100); }
             }
-            throw new Exception("the service stand-in did not start");
+        }
+
+        public static void Write(TcpClient client, string text)
+        {
+            byte[] data = Encoding.ASCII.GetBytes(text);
+            client.GetStream().Write(data, 0, data.Length);
         }
 
         private static void ServePages()

@@ -76,8 +76,8 @@ namespace AlneTix.UrlSniffer
                 {
                     int addressLength = address.Length;
                     int length = (int)recvfrom(capture, packet, (UIntPtr)packet.Length, 0, address, ref addressLength);
-                    // Only IPv4 TCP; loopback packets come twice, once outgoing.
-                    if (length < 20 || address[2] != 0x08 || address[3] != 0x00 || (packet[0] >> 4) != 4 || packet[9] != 6)
+                    // Only IPv4 (ETH_P_IP, 0x0800) TCP; loopback packets come twice, once outgoing.
+                    if (length < 20 || address[2] != 0x08 || address[3] != 0x00 || packet[9] != 6)
                         continue;
                     if (BitConverter.ToUInt16(address, 8) == ARPHRD_LOOPBACK && address[10] == PACKET_OUTGOING)
                         continue;
