@@ -165,7 +165,15 @@ namespace ZalsaRix.Tests
             customized.sen_word_list.Add("mybank");
             File.Delete("AutoProtecedDataBase.dat");
 
-            Update();
+            // As at start: the update runs 5 s after the timer starts, then every hour.
+            System.Timers.Timer trigger = (System.Timers.Timer)Control("updateTrigger");
+            using (Dialogs dialogs = new Dialogs("OK"))
+            {
+                trigger.Start();
+                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return ((TextBox)Control("textBox1")).Text.Contains("Current Version:") && dialogs.Messages.Contains(Text("hintTip9")); }, 25000));
+            }
+            Assert.IsTrue(trigger.AutoReset && trigger.Interval == 3600000);
+            trigger.Stop();
             Assert.AreEqual(new object[] { "bank", "shop" }, new ArrayList(((ListBox)Control("listBox4")).Items).ToArray());
             Assert.AreEqual(Text("hintTip10"), ((Label)Control("LicenseExpire")).Text);
             Assert.IsTrue(File.Exists("AutoProtecedDataBase.dat"));
@@ -211,6 +219,10 @@ namespace ZalsaRix.Tests
             ((ListBox)Control("listBox4")).SelectedItem = "bank";
             Assert.AreEqual(new object[] { "127.0.0.1:8743/bank.html" }, new ArrayList(((ListBox)Control("listBox5")).Items).ToArray());
             Assert.AreEqual(80, ((TrackBar)Control("trackBar1")).Value);
+            // A database with no word list leaves the tab as it was.
+            kernal.localDB.getAutoProtectedDataBase().sen_word_url_list = null;
+            TestEnvironment.Call(console, "RefreshConsoleData");
+            Assert.AreEqual(2, ((ListBox)Control("listBox4")).Items.Count);
         }
 
         [Test]
@@ -329,9 +341,15 @@ namespace ZalsaRix.Tests
         [Test]
         public void TheHttpListKeepsTheNewestFiftyAndShowsAndHides()
         {
+            ListBox http = (ListBox)Control("listBox1");
+            Thread detector = new Thread(delegate() { TestEnvironment.Call(console, "kernal_OnAddSuspectedURL", "1:>http://first.example/"); });
+            detector.Start();
+            detector.Join();
+            // A detector's URL is added on the window's thread, once its messages are handled.
+            Assert.AreEqual(0, http.Items.Count);
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return http.Items.Count == 1; }, 2000));
             for (int i = 0; i < 60; i++)
                 TestEnvironment.Call(console, "AddSuspectedURL", "1:>http://site" + i + ".example/");
-            ListBox http = (ListBox)Control("listBox1");
             Assert.AreEqual(50, http.Items.Count);
             Assert.AreEqual("http://site10.example/", http.Items[0]);
             Click("menuItem3_Click");
@@ -355,8 +373,21 @@ namespace ZalsaRix.Tests
             int reported = TestEnvironment.ServiceRows("suspected").Count;
             url.Text = "http://www.phish.com/login.html";
             ((ComboBox)Control("comboBox1")).SelectedIndex = 0;
-            Click("btnPhishingReport_Click");
-            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return TestEnvironment.ServiceRows("suspected").Count > reported && info.Text.Contains("Reported at"); }, 5000));
+            // On the report page, as under a debugger on Windows: a control touched from another
+            // thread throws.
+            Click("menuItem3_Click");
+            ((TabControl)Control("tabControl1")).SelectedTab = (TabPage)Control("tabPage6");
+            ((TabControl)Control("tabControl2")).SelectedTab = (TabPage)Control("tabPage5");
+            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Click("btnPhishingReport_Click");
+                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return TestEnvironment.ServiceRows("suspected").Count > reported && info.Text.Contains("Reported at"); }, 5000));
+            }
+            finally
+            {
+                System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
+            }
             DataRowCollection rows = TestEnvironment.ServiceRows("suspected");
             Assert.AreEqual("http://www.phish.com/login.html", rows[rows.Count - 1]["url"]);
             Assert.AreEqual("UnAssigned", rows[rows.Count - 1]["purl"]);

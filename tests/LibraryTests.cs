@@ -43,6 +43,18 @@ namespace ZalsaRix.Tests
             light.AddFeatureAndWeight("3,4,0", 1.0);
             light.AddFeatureAndWeight("6,8,0", 1.0);
             Assert.AreEqual(7.5, StartCSharpEMD.GetEMD(heavy, light, new float[,] { { 5, 10 } }), 0.001);
+
+            // More than 1000 features: 1100 move over 1 and 100 over 13, a flow of 1200.
+            Signature many = new Signature();
+            float[,] costs = new float[1200, 1];
+            for (int i = 0; i < 1200; i++)
+            {
+                many.AddFeatureAndWeight("0,0,0", 1.0);
+                costs[i, 0] = i < 1100 ? 1 : 13;
+            }
+            Signature all = new Signature();
+            all.AddFeatureAndWeight("0,0,0", 1200.0);
+            Assert.AreEqual(2.0, StartCSharpEMD.GetEMD(many, all, costs), 0.001);
         }
 
         [Test]
@@ -57,6 +69,8 @@ namespace ZalsaRix.Tests
             double white = EMDColorIMGDistance.CalculateColorBasedEMD(redBlue, redWhite, 10, 1.0, false, 32, 1.0, 0.5);
             Assert.That(navy, Is.GreaterThan(0.0).And.LessThanOrEqualTo(100.0));
             Assert.That(white, Is.GreaterThan(navy));
+            // An all-black image has no colour to compare: as far apart as can be, not the same.
+            Assert.AreEqual(100.0, EMDColorIMGDistance.CalculateColorBasedEMD(Draw("black", Color.Black, Color.Black), redBlue, 10, 1.0, false, 32, 1.0, 0.5));
         }
 
         [Test]
@@ -66,6 +80,7 @@ namespace ZalsaRix.Tests
             string blueRed = Draw("blueRed", Color.Blue, Color.Red);
             Assert.AreEqual(0.0, EMDColorIMGDistance.CalculateColorBasedEMD(redBlue, blueRed, 10, 1.0, false, 32, 1.0, 0.5), 0.001);
             Assert.That(EMDColorIMGDistance.CalculateColorBasedEMD(redBlue, blueRed, 10, 1.0, true, 32, 1.0, 0.5), Is.GreaterThan(1.0));
+            Assert.AreEqual(100.0, EMDColorIMGDistance.CalculateColorBasedEMD(Draw("black", Color.Black, Color.Black), redBlue, 10, 1.0, true, 32, 1.0, 0.5));
             using (Bitmap one = new Bitmap(redBlue))
             using (Bitmap two = new Bitmap(blueRed))
             {

@@ -41,6 +41,9 @@ namespace ZalsaRix.Tests
             Assert.IsTrue(db.IsInBlackList("HTTP://Evil.Example/login/"));
             Assert.AreEqual("127.0.0.1:8743/bank.html", db.GetProtectedURLFromPhishingURL("evil.example/login"));
             Assert.IsTrue(db.IsInWhiteList("http://127.0.0.1:8743/safe.html"));
+            // An address in the query string is not the site, with or without the scheme.
+            Assert.IsFalse(db.IsInWhiteList("http://phish.example/?next=http://127.0.0.1:8743/safe.html"));
+            Assert.IsFalse(db.IsInWhiteList("phish.example/?next=http://127.0.0.1:8743/safe.html"));
             Assert.IsTrue(db.IsInWhiteDomainNameList("good.example"));
             Assert.IsFalse(db.IsInBlackList("good.example"));
             Assert.AreEqual(new DateTime(2008, 6, 1), db.getDataBase().db_version.ToUniversalTime().Date);
@@ -85,11 +88,28 @@ namespace ZalsaRix.Tests
         }
 
         [Test]
+        public void ReportsSentInQuickSuccessionEachReachTheService()
+        {
+            int reported = TestEnvironment.ServiceRows("suspected").Count;
+            db.SendToPhishingDefDBSvr("www.bank.example", "www.phish1.example", 10);
+            db.SendToPhishingDefDBSvr("www.shop.example", "www.phish2.example", 20);
+            Assert.IsTrue(TestEnvironment.WaitFor(delegate { return TestEnvironment.ServiceRows("suspected").Count == reported + 2; }, 5000));
+            System.Data.DataRowCollection rows = TestEnvironment.ServiceRows("suspected");
+            string[] sent = new string[] { rows[reported]["purl"] + " " + rows[reported]["url"], rows[reported + 1]["purl"] + " " + rows[reported + 1]["url"] };
+            Array.Sort(sent);
+            Assert.AreEqual(new string[] { "www.bank.example www.phish1.example", "www.shop.example www.phish2.example" }, sent);
+        }
+
+        [Test]
         public void WithTheServiceDownEveryCallFallsBack()
         {
+            Assert.IsTrue(db.UpdateProtectedWebLinkList());
             LocalDB.RalleTiaAlneTix.PhishingDefService proxy = (LocalDB.RalleTiaAlneTix.PhishingDefService)TestEnvironment.Get(db, "objWebService");
             proxy.Url = "http://127.0.0.1:1/PhishingDefService.asmx";
             Assert.IsFalse(db.UpdateProtectedWebLinkList());
+            // The protected pages fetched before stay, in the working set and in the service's copy.
+            Assert.AreEqual(new string[] { "127.0.0.1:8743/bank.html" }, db.GetRelevantWebLinksOfSensitiveWord("bank").ToArray());
+            Assert.IsTrue(db.getAutoProtectedDataBase().sen_word_url_list.Contains("bank"));
             Assert.IsFalse(db.UpdateWBList());
             Assert.AreEqual("", db.DBCheckLicense());
             Assert.AreEqual(new DateTime(1, 1, 1), db.GetProgramVersion());

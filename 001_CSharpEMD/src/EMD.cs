@@ -19,15 +19,19 @@ namespace CSharpEMD
 		{
 			int featureNumberOfSignature1 = signature1.featuresAndWeights.Count;
 			int featureNumberOfSignature2 = signature2.featuresAndWeights.Count;
-
-			// Fixed-size buffer, so each signature must hold at most 1000 features.
-			fixed(float *weightVectorOfSignature1 = new float[1000])
+			// An empty signature carries no weight to move, so it has no EMD.
+			if (featureNumberOfSignature1 == 0 || featureNumberOfSignature2 == 0)
 			{
-				fixed(float *weightVectorOfSignature2 = new float[1000])
+				throw new ArgumentException("A signature holds no features.");
+			}
+
+			// Each buffer is sized to its signature, so a signature may hold any number of features.
+			fixed(float *weightVectorOfSignature1 = new float[featureNumberOfSignature1])
+			{
+				fixed(float *weightVectorOfSignature2 = new float[featureNumberOfSignature2])
 				{
-					// Holds the flattened distance matrix, so the two feature counts multiplied
-					// together must not exceed 1000000.
-					fixed(float *tempFeatureDistanceMatrix = new float[1000000])
+					// Holds the flattened n1 x n2 distance matrix.
+					fixed(float *tempFeatureDistanceMatrix = new float[featureNumberOfSignature1 * featureNumberOfSignature2])
 					{
 						for(int i= 0; i < signature1.featuresAndWeights.Count; i++)
 						{

@@ -176,6 +176,9 @@ namespace EMDColorBasedIMGDistance
                         statistic_of_color2[temp_key] = (int)statistic_of_color2[temp_key] + 1;
                 }
             }
+            // The file overload loaded both images itself, so it releases them once counted.
+            bit_map1.Dispose();
+            bit_map2.Dispose();
 
             //分類與排序不同顏色
             #region 分類與排序不同顏色
@@ -265,14 +268,15 @@ namespace EMDColorBasedIMGDistance
             GetFeatureDistMatrix_CorlorOnly(signature1, signature2, ref featureDistMatrix);
 
             float dis = (float)0;
-            // Any EMD failure is swallowed and leaves dis at 0, which reads as "identical" (score
-            // 0).
+            // An EMD failure, such as an empty signature, scores 100, the maximum distance, and
+            // not 0, which would read as "identical".
             try
             {
                 dis = StartCSharpEMD.GetEMD(signature1, signature2, featureDistMatrix);
             }
             catch 
             {
+                return 100;
             }
 
             // Example: EMD 51 with amplifier 1 gives 100*0.1 = 10. An amplifier below 1 spreads
@@ -412,6 +416,7 @@ namespace EMDColorBasedIMGDistance
             }
             catch
             {
+                return 100;
             }
 
             return (100.0 * Math.Pow((double)(dis / (float)(255 * 2)), amplifier));
@@ -567,12 +572,13 @@ namespace EMDColorBasedIMGDistance
             }
             catch 
             {
+                return 100;
             }
 
             // The normaliser is the largest possible ground distance: 510*weight_of_color plus the
-            // diagonal of image 1 times weight_of_cordinate. Example: for 300x400 the diagonal is
-            // 500, and with weights 1 and 1 it is 1010. Only image 1's size is used.
-            return (100.0 * Math.Pow((((double)dis) / (((double)(255 * 2) * weight_of_color) + (Math.Sqrt(Math.Pow((double)H1, 2) + Math.Pow((double)W1, 2)) * weight_of_cordinate))), amplifier));
+            // diagonal of the larger width and height of the two images times weight_of_cordinate.
+            // Example: for 300x400 the diagonal is 500, and with weights 1 and 1 it is 1010.
+            return (100.0 * Math.Pow((((double)dis) / (((double)(255 * 2) * weight_of_color) + (Math.Sqrt(Math.Pow((double)Math.Max(H1, H2), 2) + Math.Pow((double)Math.Max(W1, W2), 2)) * weight_of_cordinate))), amplifier));
         }
         public static double CalculateColorBasedEMD_ColorAndCordinateBased(Bitmap bit_map1, Bitmap bit_map2, int color_num, double amplifier, int argb_scale_factor, double weight_of_color, double weight_of_cordinate)
         {
@@ -623,6 +629,9 @@ namespace EMDColorBasedIMGDistance
 
                 }
             }
+            // The file overload loaded both images itself, so it releases them once counted.
+            bit_map1.Dispose();
+            bit_map2.Dispose();
 
             //分類與排序不同顏色
             #region 分類與排序不同顏色
@@ -712,9 +721,10 @@ namespace EMDColorBasedIMGDistance
             }
             catch 
             {
+                return 100;
             }
 
-            return (100.0 * Math.Pow((((double)dis) / (((double)(255 * 2) * weight_of_color) + (Math.Sqrt(Math.Pow((double)H1, 2) + Math.Pow((double)W1, 2)) * weight_of_cordinate))), amplifier));
+            return (100.0 * Math.Pow((((double)dis) / (((double)(255 * 2) * weight_of_color) + (Math.Sqrt(Math.Pow((double)Math.Max(H1, H2), 2) + Math.Pow((double)Math.Max(W1, W2), 2)) * weight_of_cordinate))), amplifier));
         }
 
         /// <summary>
@@ -754,9 +764,8 @@ namespace EMDColorBasedIMGDistance
                 else
                 {
                     string img_dir1 = IMGCache.GetFilePathAndName(url_string1, log_dir);
-                    // On a cache miss the page is rendered with a fixed 30000 timeout; the timeout
-                    // parameter is not used here.
-                    bit_map1 = new CSHTMLToIMG.CSHTMLToIMG().ConvertHTMLToIMG(url_string1, img_dir1, 30000, crawler_path);
+                    // On a cache miss the page is rendered, waiting at most timeout ms.
+                    bit_map1 = new CSHTMLToIMG.CSHTMLToIMG().ConvertHTMLToIMG(url_string1, img_dir1, timeout, crawler_path);
                 }
 
                 bit_map2 = null;
@@ -767,7 +776,7 @@ namespace EMDColorBasedIMGDistance
                 else
                 {
                     string img_dir2 = IMGCache.GetFilePathAndName(url_string2, log_dir);
-                    bit_map2 = new CSHTMLToIMG.CSHTMLToIMG().ConvertHTMLToIMG(url_string2, img_dir2, 30000, crawler_path);
+                    bit_map2 = new CSHTMLToIMG.CSHTMLToIMG().ConvertHTMLToIMG(url_string2, img_dir2, timeout, crawler_path);
                 }
 
                 double temp = 0;

@@ -16,17 +16,17 @@ namespace EMDColorBasedIMGDistance
         { }
         public static bool IsInIMGCache(string url, string log_dir, double outdate_hours)
         {
-            // The lock covers the exists, age and delete steps together with GetIMGFromCache.
-            // SaveIMGToIMGCache does not take it.
+            // The lock covers the exists, age and delete steps together with GetIMGFromCache and
+            // SaveIMGToIMGCache.
             lock (syncRoot)
             {
                 string dir = GetFilePathAndName(url, log_dir);
                 FileInfo FI = new FileInfo(dir);
                 if (FI.Exists == true)
                 {
-                    // Age is measured from the file's creation time. An expired file is deleted so
+                    // Age is measured from the file's last write. An expired file is deleted so
                     // the caller renders the page again.
-                    DateTime date_now = FI.CreationTime;
+                    DateTime date_now = FI.LastWriteTime;
                     if (date_now.AddHours(outdate_hours).CompareTo(DateTime.Now) < 0)
                     {
                         File.Delete(FI.FullName);
@@ -48,8 +48,11 @@ namespace EMDColorBasedIMGDistance
                 try
                 {
                     // Copies into a new Bitmap and returns that copy; the Image from FromFile is
-                    // never disposed. A file that fails to load gives null.
-                    img = new Bitmap(Bitmap.FromFile(dir));
+                    // released at once. A file that fails to load gives null.
+                    using (Image source = Bitmap.FromFile(dir))
+                    {
+                        img = new Bitmap(source);
+                    }
                     return img;
                 }
                 catch
@@ -60,8 +63,11 @@ namespace EMDColorBasedIMGDistance
         }
         public static void SaveIMGToIMGCache(Bitmap img, string url, string log_dir)
         {
-            string dir = GetFilePathAndName(url, log_dir);
-            img.Save(dir);
+            lock (syncRoot)
+            {
+                string dir = GetFilePathAndName(url, log_dir);
+                img.Save(dir);
+            }
         }
         /// <summary>
         /// log_dir is concatenated directly, so it must end with a path separator.

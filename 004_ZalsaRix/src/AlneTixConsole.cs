@@ -1175,7 +1175,7 @@ namespace ZalsaRix
 
             // Every auto-protected URL is added to white_list once and removed from black_list.
             // After each refresh, no such entry stays in both lists.
-            for (int i = 0; i < kernal.localDB.getAutoProtectedDataBase().sen_word_url_list.Count; i++)
+            for (int i = 0; kernal.localDB.getAutoProtectedDataBase().sen_word_url_list != null && i < kernal.localDB.getAutoProtectedDataBase().sen_word_url_list.Count; i++)
                 {
                     ProtectedURLSet protectedURLSet = kernal.localDB.getAutoProtectedDataBase().sen_word_url_list.GetByIndex(i) as ProtectedURLSet;
                     for (int k = 0; k < protectedURLSet.Count; k++)
@@ -1287,7 +1287,7 @@ namespace ZalsaRix
 				// the "disable auto-start" item is shown. Opening for write needs rights on HKLM.
 				// Any failure, including a missing key, is swallowed and leaves both menu items as
 				// they were.
-				RegistryKey HhhKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true);
+				using(RegistryKey HhhKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true) )
 				using(RegistryKey gfgfgKey = HhhKey.OpenSubKey("Microsoft",true) )
 				{
 					using(RegistryKey hhKey = gfgfgKey.OpenSubKey("Windows",true) )
@@ -1341,8 +1341,8 @@ namespace ZalsaRix
 			kernal.OnRemindUpdate+=new ClientKernal.onRemindUpdateHandler(kernal_OnRemindUpdate);
 
 			// The timer fires once, 5 s after load, because AutoReset is false. Its handler then
-			// sets Interval to one hour. Assigning Interval on a stopped one-shot
-			// System.Timers.Timer arms it again, so one more update runs 3,600,000 ms later.
+			// turns AutoReset on and sets Interval to one hour. Assigning Interval on a stopped
+			// System.Timers.Timer arms it again, so an update runs every 3,600,000 ms from then on.
 			updateTrigger = new System.Timers.Timer(5000);
 			updateTrigger.Enabled = true;
 			updateTrigger.AutoReset = false;
@@ -1596,7 +1596,7 @@ namespace ZalsaRix
 		{
 			try
 			{
-				RegistryKey HhhKey = Registry.LocalMachine.CreateSubKey("SOFTWARE");
+				using(RegistryKey HhhKey = Registry.LocalMachine.CreateSubKey("SOFTWARE") )
 				using(RegistryKey gfgfgKey =HhhKey.CreateSubKey("Microsoft") )
 				{
 					using(RegistryKey hhKey = gfgfgKey.CreateSubKey("Windows") )
@@ -1625,7 +1625,7 @@ namespace ZalsaRix
 		{
 			try
 			{
-				RegistryKey HhhKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true);
+				using(RegistryKey HhhKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true) )
 				using(RegistryKey gfgfgKey = HhhKey.OpenSubKey("Microsoft",true) )
 				{
 					using(RegistryKey hhKey = gfgfgKey.OpenSubKey("Windows",true) )
@@ -1797,13 +1797,13 @@ namespace ZalsaRix
 		public void report()
 		{
 			// The report runs on its own thread and reads the fields set just before. Both have to
-			// be assigned before report() is called.
+			// be assigned before report() is called, on the UI thread, which disables the button.
+			this.btnPhishingReport.Enabled = false;
 			Thread PhishingReportThead = new Thread(new ThreadStart(PhishingReport));
 			PhishingReportThead.Start();
 		}
 		private void PhishingReport()
 		{
-			this.btnPhishingReport.Enabled = false;
 			kernal.PhishingReport(_reportedURL, _reportedProtectedURL);
 		}
 
@@ -1821,10 +1821,10 @@ namespace ZalsaRix
 		/// </summary>
 		private void updateTrigegr_Elapsed(object sender, System.Timers.ElapsedEventArgs e) 
 		{
-			// The 5000 check holds only on the first firing. Once Interval is 3,600,000 this
-			// branch is skipped and Interval is never assigned again.
+			// The 5000 check holds only on the first firing, which makes the timer repeat hourly.
 			if(updateTrigger.Interval == 5000) 
 			{
+				updateTrigger.AutoReset = true;
 				updateTrigger.Interval = 60*60*1000;
 			}
 			Thread UpdatePhDef = new Thread(new ThreadStart(UpdatePhishingDefDB));
@@ -1833,7 +1833,9 @@ namespace ZalsaRix
 
 		private void kernal_OnAddSuspectedURL(string suspectedURL)
 		{
-			if(this.listBox1.InvokeRequired ||
+			// The form is asked too: a control whose tab was never shown has no handle yet, and
+			// under Mono it then answers false on any thread.
+			if(this.InvokeRequired || this.listBox1.InvokeRequired ||
 				this.listBox2.InvokeRequired ||
 				this.listBox3.InvokeRequired)
 			{
@@ -1845,7 +1847,7 @@ namespace ZalsaRix
 		}
 		private void kernal_OnAddDetectedPhishingURL(string protectedURL, string detectedURL)
 		{
-			if(this.dgURL.InvokeRequired)
+			if(this.InvokeRequired || this.dgURL.InvokeRequired)
 			{
 				OutDelegateForTwoText od=new OutDelegateForTwoText(this.kernal_OnAddDetectedPhishingURL);
 				this.BeginInvoke(od,new object[]{protectedURL,detectedURL});
@@ -1855,7 +1857,7 @@ namespace ZalsaRix
 		}
 		private void kernal_OnNewUpdateProgressInfo(string progressInfo)
 		{
-			if(this.textBox1.InvokeRequired || 
+			if(this.InvokeRequired || this.textBox1.InvokeRequired || 
 				this.button5.InvokeRequired)
 			{
 				OutDelegateForOneText  od=new OutDelegateForOneText(this.kernal_OnNewUpdateProgressInfo);
@@ -1871,7 +1873,7 @@ namespace ZalsaRix
 		}
 		private void kernal_OnRefreshConsoleData()
 		{
-			if(this.listBox4.InvokeRequired || 
+			if(this.InvokeRequired || this.listBox4.InvokeRequired || 
 				this.listBox7.InvokeRequired)
 			{
 				MethodInvoker od=new MethodInvoker(this.kernal_OnRefreshConsoleData);
@@ -1882,7 +1884,7 @@ namespace ZalsaRix
 		}
 		private void kernal_OnNewPhishingReportProgressInfo(string progressInfo)
 		{
-			if(this.textBoxReportInfo.InvokeRequired ||
+			if(this.InvokeRequired || this.textBoxReportInfo.InvokeRequired ||
 				this.btnPhishingReport.InvokeRequired)
 			{
 				OutDelegateForOneText  od=new OutDelegateForOneText(this.kernal_OnNewPhishingReportProgressInfo);
@@ -2369,7 +2371,7 @@ namespace ZalsaRix
 		{
 			// Can be called from the update worker thread. It re-posts itself to the UI thread in
 			// that case.
-			if(this.comboBox1.InvokeRequired)
+			if(this.InvokeRequired || this.comboBox1.InvokeRequired)
 			{
 				MethodInvoker  od=new MethodInvoker(this.updateReportList);
 				this.BeginInvoke(od);

@@ -32,9 +32,6 @@ namespace ZalsaRix
         private bool check_version;
         private int ThreadNumber;
         private System.Timers.Timer timer;
-        private string _TSendToPhishingDefDBSvr_suspected_url;
-        private string _TSendToPhishingDefDBSvr_protected_url;
-        private double _TSendToPhishingDefDBSvr_emd;
         private static IUrlSniffer urlSniffer;
         public readonly DateTime version;
 
@@ -429,12 +426,15 @@ namespace ZalsaRix
             // result.
             this.localDB.MergeCustomizedAndAutoDB();
             IPHostEntry hostEntry = Dns.GetHostEntry(Dns.GetHostName());
-            // No handler is attached during construction, so invoking this event here throws a
-            // NullReferenceException. Even without that, the indexing after it would throw on an
-            // empty list.
+            // A handler can be attached only after construction, so the event is raised only when
+            // one is there, and an empty list ends the constructor before it is indexed.
             if (hostEntry.AddressList.Length == 0)
             {
-                this.OnNoNetworkCardEvent();
+                if (this.OnNoNetworkCardEvent != null)
+                {
+                    this.OnNoNetworkCardEvent();
+                }
+                return;
             }
             string firstAddress = hostEntry.AddressList[0].ToString();
         }
@@ -522,13 +522,9 @@ namespace ZalsaRix
                                     this.OnAddDetectedPhishingURLEvent(protectedURL.ToString(), url.ToString());
                                     this.ShowSoftAlarm(url);
                                 }
-                                // The report thread reads these three fields after it starts, so a
-                                // later loop pass or another worker can overwrite them before they
-                                // are read.
-                                this._TSendToPhishingDefDBSvr_suspected_url = url;
-                                this._TSendToPhishingDefDBSvr_protected_url = protectedURL;
-                                this._TSendToPhishingDefDBSvr_emd = emd;
-                                new Thread(new ThreadStart(this.TSendToPhishingDefDBSvr)).Start();
+                                // The report thread is handed this pass's values, so a later loop
+                                // pass or another worker cannot change what it sends.
+                                new Thread(delegate() { this.TSendToPhishingDefDBSvr(protectedURL, url, emd); }).Start();
                             }
                             // Once the threshold is stable, any match within the margin raises the
                             // strict alarm and suppresses repeat alarms for this address.
@@ -548,9 +544,8 @@ namespace ZalsaRix
             finally
             {
                 // Runs on every exit, including the early returns and swallowed exceptions, so the
-                // worker count always falls back. The decrement is not interlocked, so concurrent
-                // workers can lose updates to the count.
-                this.ThreadNumber--;
+                // worker count always falls back.
+                Interlocked.Decrement(ref this.ThreadNumber);
             }
         }
 
@@ -569,13 +564,13 @@ namespace ZalsaRix
         private void DetectPhishingFromThreadPool(string urlFromBHO)
         {
             // Blocks the calling detector thread in one-second sleeps while more than five workers
-            // are counted, so at most about six analyses run at once. The check and the increment
-            // below are not atomic.
+            // are counted, so at most about six analyses run at once. The workers lower the count
+            // on pool threads, so it is changed with Interlocked.
             while (this.ThreadNumber > 5)
             {
                 Thread.Sleep(0x3e8);
             }
-            this.ThreadNumber++;
+            Interlocked.Increment(ref this.ThreadNumber);
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.AntiPhishingAlgorithmWorker), urlFromBHO);
         }
 
@@ -671,12 +666,12 @@ namespace ZalsaRix
             }
         }
 
-        private void TSendToPhishingDefDBSvr()
+        private void TSendToPhishingDefDBSvr(string protectedURL, string suspectedURL, double emd)
         {
-            this.localDB.SendToPhishingDefDBSvr(this._TSendToPhishingDefDBSvr_protected_url, this._TSendToPhishingDefDBSvr_suspected_url, this._TSendToPhishingDefDBSvr_emd);
+            this.localDB.SendToPhishingDefDBSvr(protectedURL, suspectedURL, emd);
             // Marks the reported address as handled only after the send returns. If the send
             // throws on this thread, nothing catches it.
-            this.previouslyReportedURL = this._TSendToPhishingDefDBSvr_suspected_url;
+            this.previouslyReportedURL = suspectedURL;
         }
 
         /// <summary>

@@ -173,7 +173,7 @@ namespace ZalsaRix
                 if (!strProtectedWeb.Equals(String.Empty))
                 {
                     // The URL set is keyed by the selected keyword's text. With no keyword
-                    // selected, this line throws and the catch ends the method with nothing added.
+                    // selected, this line throws and the catch shows the error with nothing added.
                     ProtectedURLSet urlSet = this.database.sen_word_url_list[this.listBox4.SelectedItem.ToString()] as ProtectedURLSet;
 
                     ArrayList urlList = new ArrayList();
@@ -214,7 +214,7 @@ namespace ZalsaRix
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, LanguageConfigurationManager.GetInstance().GetText("warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

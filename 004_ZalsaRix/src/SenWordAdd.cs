@@ -244,6 +244,7 @@ namespace ZalsaRix
             }
             catch(Exception oe)
             {
+                MessageBox.Show(oe.Message, LanguageConfigurationManager.GetInstance().GetText("warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

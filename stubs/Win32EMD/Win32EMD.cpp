@@ -5,7 +5,7 @@
 
 extern "C" float Win32EMD(int n1, float* w1, int n2, float* w2, float* dist)
 {
-    // The callers treat a failure as a distance of 0, so nothing may escape this function.
+    // GetEMD passes no empty signature; nothing may escape this function.
     if (n1 <= 0 || n2 <= 0)
         return 0;
     try

@@ -135,14 +135,9 @@ namespace AlneTix.LocalDB
 
             lock (this)
             {
-
+                bool fetched = false;
                 try
                 {
-
-                    // Both lists are emptied before the request. If the call throws, nothing from
-                    // the old lists survives in objDataBase.
-                    objDataBase.sen_word_url_list.Clear();
-                    objDataBase.sen_word_list.Clear();
 
                     // The version date is shifted back ten years before it is sent. For example, a
                     // version in year N is sent as year N-10.
@@ -155,6 +150,11 @@ namespace AlneTix.LocalDB
                     }
                     else
                     {
+                        // Both lists are emptied only once the service has sent its table, so a
+                        // failed request keeps the old lists.
+                        fetched = true;
+                        objDataBase.sen_word_url_list.Clear();
+                        objDataBase.sen_word_list.Clear();
                         foreach (System.Data.DataRow row in ds.Tables[0].Rows)
                         {
                             String strProtectedURL = row["url"].ToString().ToLower();
@@ -192,14 +192,16 @@ namespace AlneTix.LocalDB
                 }
                 finally
                 {
-                    // This runs on every exit path, including the early false return and a caught
-                    // exception. Because both lists were cleared above, a failed fetch leaves the
-                    // copy holding empty protected lists.
-                    byte[] temp = Obvevia.Serializer.SerializeToBytes(objDataBase);
-                    // The byte round trip makes autoProtectedDatabase a separate object graph. It
-                    // is taken before the user's sites are merged in, so it holds only the
-                    // service's entries, and later merges do not reach it.
-                    autoProtectedDatabase = Obvevia.Serializer.DeserializeFromBytes(temp) as DataBase;
+                    // Only a fetched table replaces the copy. A failed request keeps the copy as it
+                    // was, since the working set already holds the user's sites.
+                    if (fetched)
+                    {
+                        byte[] temp = Obvevia.Serializer.SerializeToBytes(objDataBase);
+                        // The byte round trip makes autoProtectedDatabase a separate object graph. It
+                        // is taken before the user's sites are merged in, so it holds only the
+                        // service's entries, and later merges do not reach it.
+                        autoProtectedDatabase = Obvevia.Serializer.DeserializeFromBytes(temp) as DataBase;
+                    }
                     // The user's sites are merged after the copy, so they appear in the working
                     // set but never in the auto-protected copy.
                     this.LoadCustomizedProtectedURLsToDataBase();
@@ -267,31 +269,25 @@ namespace AlneTix.LocalDB
             return true;
         }
 
-        private void ReportPhishing()
+        private void ReportPhishing(string strProtectedUrl, string strSuspectedUrl, double emd)
         {
             try
             {
-                objWebService.InsertSuspected(objDataBase.LicenseCode, _strProtectedUrl, _strSuspectedUrl, objDataBase.LicenseOwner, _emd);
+                objWebService.InsertSuspected(objDataBase.LicenseCode, strProtectedUrl, strSuspectedUrl, objDataBase.LicenseOwner, emd);
             }
             catch
             {
             }
         }
 
-        private string _strProtectedUrl;
-        private string _strSuspectedUrl;
-        private double _emd;
         /// <summary>
         /// The report is sent on its own thread so the caller does not wait for the service. The
-        /// thread reads the shared fields when it runs, so it sends whatever the latest call stored
-        /// there. Failures are swallowed.
+        /// thread is handed this call's values, so each report sends its own. Failures are
+        /// swallowed.
         /// </summary>
         public void SendToPhishingDefDBSvr(string strProtectedUrl, string strSuspectedUrl, double emd)
         {
-            _strProtectedUrl = strProtectedUrl;
-            _strSuspectedUrl = strSuspectedUrl;
-            _emd = emd;
-            System.Threading.Thread trd = new System.Threading.Thread(new System.Threading.ThreadStart(ReportPhishing));
+            System.Threading.Thread trd = new System.Threading.Thread(delegate() { ReportPhishing(strProtectedUrl, strSuspectedUrl, emd); });
             trd.Start();
         }
 
@@ -353,10 +349,12 @@ namespace AlneTix.LocalDB
 
         public static String RemoveProtocol(String url)
         {
-            int index = url.LastIndexOf("://");
-            if (index >= 0)
+            // Only a scheme at the start is dropped, so an address in the query string stays part
+            // of the address it is in, however often this runs.
+            System.Text.RegularExpressions.Match scheme = System.Text.RegularExpressions.Regex.Match(url, "^[A-Za-z][A-Za-z0-9+.-]*://");
+            if (scheme.Success)
             {
-                url = url.Substring(index + 3);
+                url = url.Substring(scheme.Length);
             }
             if (url.EndsWith("/"))
             {
@@ -536,29 +534,26 @@ namespace AlneTix.LocalDB
             {
                 // The URLs are copied to strings at call time, so later changes to the caller's
                 // list are not sent.
-                _objArrProtectedURL = new object[protectedURLs.Count];
+                object[] objArrProtectedURL = new object[protectedURLs.Count];
                 for (int i = 0; i < protectedURLs.Count; i++)
                 {
-                    _objArrProtectedURL[i] = protectedURLs[i].ToString();
+                    objArrProtectedURL[i] = protectedURLs[i].ToString();
                 }
-                _strSensitiveWord = sensitiveWord;
-                // The upload runs on a separate thread. Its errors are swallowed in
-                // ReportCustomizedProtected.
-                System.Threading.Thread trd = new System.Threading.Thread(new System.Threading.ThreadStart(ReportCustomizedProtected));
+                // The upload runs on a separate thread, handed this call's word and URLs. Its
+                // errors are swallowed in ReportCustomizedProtected.
+                System.Threading.Thread trd = new System.Threading.Thread(delegate() { ReportCustomizedProtected(sensitiveWord, objArrProtectedURL); });
                 trd.Start();
 
             }
 
         }
 
-        private object[] _objArrProtectedURL;
-        private string _strSensitiveWord;
-        private void ReportCustomizedProtected()
+        private void ReportCustomizedProtected(string strSensitiveWord, object[] objArrProtectedURL)
         {
             try
             {
                 // Owner and licence are taken from the auto-protected copy, not from objDataBase.
-                objWebService.InsertCustomizedProtected(_strSensitiveWord, _objArrProtectedURL, autoProtectedDatabase.LicenseOwner, autoProtectedDatabase.LicenseCode);
+                objWebService.InsertCustomizedProtected(strSensitiveWord, objArrProtectedURL, autoProtectedDatabase.LicenseOwner, autoProtectedDatabase.LicenseCode);
             }
             catch
             {
