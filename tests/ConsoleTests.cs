@@ -78,14 +78,14 @@ namespace ZalsaRix.Tests
         }
 
         /// <summary>
-        /// Runs the Update button's update to its end, the reminder of the newer program at the
+        /// Starts an update and runs it to its end, the reminder of the newer program at the
         /// service; returns the texts of the message boxes it showed.
         /// </summary>
-        private ArrayList Update()
+        private ArrayList Update(MethodInvoker start)
         {
             using (Dialogs dialogs = new Dialogs("OK"))
             {
-                Click("button5_Click");
+                start();
                 Assert.IsTrue(TestEnvironment.WaitFor(delegate { return ((TextBox)Control("textBox1")).Text.Contains("Current Version:") && ((Button)Control("button5")).Enabled && dialogs.Messages.Contains(Text("hintTip9")); }, 20000));
                 return dialogs.Messages;
             }
@@ -167,11 +167,7 @@ namespace ZalsaRix.Tests
 
             // As at start: the update runs 5 s after the timer starts, then every hour.
             System.Timers.Timer trigger = (System.Timers.Timer)Control("updateTrigger");
-            using (Dialogs dialogs = new Dialogs("OK"))
-            {
-                trigger.Start();
-                Assert.IsTrue(TestEnvironment.WaitFor(delegate { return ((TextBox)Control("textBox1")).Text.Contains("Current Version:") && dialogs.Messages.Contains(Text("hintTip9")); }, 25000));
-            }
+            Update(delegate { trigger.Start(); });
             Assert.IsTrue(trigger.AutoReset && trigger.Interval == 3600000);
             trigger.Stop();
             Assert.AreEqual(new object[] { "bank", "shop" }, new ArrayList(((ListBox)Control("listBox4")).Items).ToArray());
@@ -187,7 +183,7 @@ namespace ZalsaRix.Tests
         {
             // The service stand-in's program version is 2008-01-01, the program's 2007-04-13.
             Assert.IsFalse(console.Visible);
-            Assert.AreEqual(new object[] { Text("hintTip9") }, Update().ToArray());
+            Assert.AreEqual(new object[] { Text("hintTip9") }, Update(delegate { Click("button5_Click"); }).ToArray());
             Assert.IsTrue(console.Visible);
         }
 
@@ -215,7 +211,7 @@ namespace ZalsaRix.Tests
         [Test]
         public void TheAutoProtectedTabShowsEachWordsPagesAndThresholds()
         {
-            Update();
+            Update(delegate { Click("button5_Click"); });
             ((ListBox)Control("listBox4")).SelectedItem = "bank";
             Assert.AreEqual(new object[] { "127.0.0.1:8743/bank.html" }, new ArrayList(((ListBox)Control("listBox5")).Items).ToArray());
             Assert.AreEqual(80, ((TrackBar)Control("trackBar1")).Value);
