@@ -86,6 +86,8 @@ namespace ZalsaRix.Tests
             {
                 Assert.AreEqual(0.0, EMDColorIMGDistance.CalculateColorBasedEMD_ColorBased(one, two, 10, 1.0, 32), 0.001);
                 Assert.That(EMDColorIMGDistance.CalculateColorBasedEMD_ColorAndCordinateBased(one, two, 10, 1.0, 32, 1.0, 0.5), Is.GreaterThan(1.0));
+                // The caller's images stay its own: only the file overloads release what they load.
+                Assert.AreEqual(one.Width, two.Width);
             }
         }
 

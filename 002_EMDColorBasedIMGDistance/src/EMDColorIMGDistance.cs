@@ -477,6 +477,9 @@ namespace EMDColorBasedIMGDistance
                         
                 }
             }
+            // The file overload loaded both images itself, so it releases them once counted.
+            bit_map1.Dispose();
+            bit_map2.Dispose();
 
             //分類與排序不同顏色
             #region 分類與排序不同顏色
@@ -629,9 +632,6 @@ namespace EMDColorBasedIMGDistance
 
                 }
             }
-            // The file overload loaded both images itself, so it releases them once counted.
-            bit_map1.Dispose();
-            bit_map2.Dispose();
 
             //分類與排序不同顏色
             #region 分類與排序不同顏色
