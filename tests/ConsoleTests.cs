@@ -16,7 +16,7 @@ namespace ZalsaRix.Tests
 {
     /// <summary>
     /// The console as the program's start joins it, behind the licence gate: a stored licence,
-    /// Initailzie, then the window loads hidden in the tray.
+    /// Initialize, then the window loads hidden in the tray.
     /// </summary>
     [TestFixture]
     public class ConsoleTests
@@ -61,7 +61,7 @@ namespace ZalsaRix.Tests
             StoreLicence();
             console = new AlneTixConsole(true);
             Assert.IsTrue(console.CheckLicense());
-            console.Initailzie();
+            console.Initialize();
             console.Show();
             ((System.Timers.Timer)Control("updateTrigger")).Stop();
             kernal = (ClientKernal)Control("kernal");
@@ -242,7 +242,7 @@ namespace ZalsaRix.Tests
                 Assert.AreEqual(new object[] { "bank", "Paypal" }, customized.sen_word_list.ToArray());
 
                 words.SelectedItem = "Paypal";
-                Click("button2_Click");
+                Click("btnSenEdit_Click");
                 SenWordEdit edit = OpenForm<SenWordEdit>();
                 ((TextBox)TestEnvironment.Get(edit, "txtSenWordEdit")).Text = "Pay";
                 TestEnvironment.Call(edit, "btnSenWordEditOK_Click", null, EventArgs.Empty);
@@ -272,7 +272,7 @@ namespace ZalsaRix.Tests
                 Click("btnProtectDelete_Click");
                 Assert.AreEqual(0, set.Count + pages.Items.Count);
                 words.SelectedItem = "Pay";
-                Click("button3_Click");
+                Click("btnSenDelete_Click");
                 Assert.AreEqual(new object[] { "bank" }, new ArrayList(words.Items).ToArray());
                 Assert.AreEqual(new object[] { "bank" }, customized.sen_word_list.ToArray());
                 Assert.IsFalse(customized.sen_word_url_list.ContainsKey("Pay"));

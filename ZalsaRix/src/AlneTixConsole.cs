@@ -117,7 +117,7 @@ namespace ZalsaRix
 		/// <summary>
 		/// Initialization
 		/// </summary>
-		public void Initailzie()
+		public void Initialize()
 		{
 			// The constructor only creates the kernel. Controls exist only after this method runs,
 			// so it must be called before the form is shown.
@@ -580,7 +580,7 @@ namespace ZalsaRix
 			this.btnSenDelete.Name = "btnSenDelete";
 			this.btnSenDelete.Size = new System.Drawing.Size(52, 23);
 			this.btnSenDelete.TabIndex = 0;
-			this.btnSenDelete.Click += new System.EventHandler(this.button3_Click);
+			this.btnSenDelete.Click += new System.EventHandler(this.btnSenDelete_Click);
 			// 
 			// btnSenEdit
 			// 
@@ -588,7 +588,7 @@ namespace ZalsaRix
 			this.btnSenEdit.Name = "btnSenEdit";
 			this.btnSenEdit.Size = new System.Drawing.Size(44, 23);
 			this.btnSenEdit.TabIndex = 1;
-			this.btnSenEdit.Click += new System.EventHandler(this.button2_Click);
+			this.btnSenEdit.Click += new System.EventHandler(this.btnSenEdit_Click);
 			// 
 			// button1
 			// 
@@ -1061,7 +1061,7 @@ namespace ZalsaRix
 			this.helpProvider1.SetShowHelp(this, true);
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.AlneTixConsole_Closing);
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.AlneTixConsole_Load);
 			this.tabControl1.ResumeLayout(false);
 			this.tabPage9.ResumeLayout(false);
 			this.groupBox1.ResumeLayout(false);
@@ -1145,7 +1145,7 @@ namespace ZalsaRix
 				protectedUrl = "UnAssigned";
 			}
 
-			// Requires Form1_Load to have run, since it bound dgURL to a DataTable with exactly
+			// Requires AlneTixConsole_Load to have run, since it bound dgURL to a DataTable with exactly
 			// these two column names. Before that, DataSource is null.
 			DataTable dt = (DataTable)this.dgURL.DataSource;
 			DataRow dr = dt.NewRow();
@@ -1180,19 +1180,19 @@ namespace ZalsaRix
                     ProtectedURLSet protectedURLSet = kernal.localDB.getAutoProtectedDataBase().sen_word_url_list.GetByIndex(i) as ProtectedURLSet;
                     for (int k = 0; k < protectedURLSet.Count; k++)
                     {
-                        ProtectedURL pURLStr = protectedURLSet.GetByIndex(k) as ProtectedURL;
+                        ProtectedURL purl = protectedURLSet.GetByIndex(k) as ProtectedURL;
                         // if our system defines a legitmate URL, our system will not monitor it
-                        if (!kernal.localDB.getAutoProtectedDataBase().white_list.Contains(pURLStr.URL))
+                        if (!kernal.localDB.getAutoProtectedDataBase().white_list.Contains(purl.URL))
                         {
-                            kernal.localDB.getAutoProtectedDataBase().white_list.Add(pURLStr.URL);
+                            kernal.localDB.getAutoProtectedDataBase().white_list.Add(purl.URL);
                         }
 
                         // if this legitmate URL is monitored by our systemand be updated lately
                         // this legitmate URL reside merely in one list 
                         // if it appears in both these two list, it will be deleted
-                        if (kernal.localDB.getAutoProtectedDataBase().black_list.Contains(pURLStr.URL))
+                        if (kernal.localDB.getAutoProtectedDataBase().black_list.Contains(purl.URL))
                         {
-                            kernal.localDB.getAutoProtectedDataBase().black_list.Remove(pURLStr.URL);
+                            kernal.localDB.getAutoProtectedDataBase().black_list.Remove(purl.URL);
                         }
                     }
 
@@ -1211,7 +1211,7 @@ namespace ZalsaRix
 			}
 		}
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void AlneTixConsole_Load(object sender, System.EventArgs e)
 		{
 			RefreshConsoleData();
 
@@ -1287,18 +1287,18 @@ namespace ZalsaRix
 				// the "disable auto-start" item is shown. Opening for write needs rights on HKLM.
 				// Any failure, including a missing key, is swallowed and leaves both menu items as
 				// they were.
-				using(RegistryKey HhhKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true) )
-				using(RegistryKey gfgfgKey = HhhKey.OpenSubKey("Microsoft",true) )
+				using(RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true) )
+				using(RegistryKey microsoftKey = softwareKey.OpenSubKey("Microsoft",true) )
 				{
-					using(RegistryKey hhKey = gfgfgKey.OpenSubKey("Windows",true) )
+					using(RegistryKey windowsKey = microsoftKey.OpenSubKey("Windows",true) )
 					{
-						using(RegistryKey hhhKey = hhKey.OpenSubKey("CurrentVersion",true) )
+						using(RegistryKey currentVersionKey = windowsKey.OpenSubKey("CurrentVersion",true) )
 						{
-							using(RegistryKey hhhhKey = hhhKey.OpenSubKey("Run",true) )
+							using(RegistryKey runKey = currentVersionKey.OpenSubKey("Run",true) )
 							{
-								if(hhhhKey.GetValue("ReasonableAntiPhishing") != null)
+								if(runKey.GetValue("ReasonableAntiPhishing") != null)
 								{
-									hhhhKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath.ToString() + "\\ZalsaRix.exe"); 
+									runKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath.ToString() + "\\ZalsaRix.exe"); 
 									menuItem12.Visible=true;
 									menuItem11.Visible=false;
 								}
@@ -1346,7 +1346,7 @@ namespace ZalsaRix
 			updateTrigger = new System.Timers.Timer(5000);
 			updateTrigger.Enabled = true;
 			updateTrigger.AutoReset = false;
-			updateTrigger.Elapsed += new ElapsedEventHandler(this.updateTrigegr_Elapsed);
+			updateTrigger.Elapsed += new ElapsedEventHandler(this.updateTrigger_Elapsed);
 			updateTrigger.Start();
 		}
 		private void UpdatePhishingDefDB()
@@ -1596,16 +1596,16 @@ namespace ZalsaRix
 		{
 			try
 			{
-				using(RegistryKey HhhKey = Registry.LocalMachine.CreateSubKey("SOFTWARE") )
-				using(RegistryKey gfgfgKey =HhhKey.CreateSubKey("Microsoft") )
+				using(RegistryKey softwareKey = Registry.LocalMachine.CreateSubKey("SOFTWARE") )
+				using(RegistryKey microsoftKey =softwareKey.CreateSubKey("Microsoft") )
 				{
-					using(RegistryKey hhKey = gfgfgKey.CreateSubKey("Windows") )
+					using(RegistryKey windowsKey = microsoftKey.CreateSubKey("Windows") )
 					{
-						using(RegistryKey hhhKey = hhKey.CreateSubKey("CurrentVersion") )
+						using(RegistryKey currentVersionKey = windowsKey.CreateSubKey("CurrentVersion") )
 						{
-							using(RegistryKey hhhhKey = hhhKey.CreateSubKey("Run") )
+							using(RegistryKey runKey = currentVersionKey.CreateSubKey("Run") )
 							{
-								hhhhKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath.ToString() + "\\ZalsaRix.exe"); 
+								runKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath.ToString() + "\\ZalsaRix.exe"); 
 							}
 						}
 					}
@@ -1625,16 +1625,16 @@ namespace ZalsaRix
 		{
 			try
 			{
-				using(RegistryKey HhhKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true) )
-				using(RegistryKey gfgfgKey = HhhKey.OpenSubKey("Microsoft",true) )
+				using(RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey("SOFTWARE",true) )
+				using(RegistryKey microsoftKey = softwareKey.OpenSubKey("Microsoft",true) )
 				{
-					using(RegistryKey hhKey = gfgfgKey.OpenSubKey("Windows",true) )
+					using(RegistryKey windowsKey = microsoftKey.OpenSubKey("Windows",true) )
 					{
-						using(RegistryKey hhhKey = hhKey.OpenSubKey("CurrentVersion",true) )
+						using(RegistryKey currentVersionKey = windowsKey.OpenSubKey("CurrentVersion",true) )
 						{
-							using(RegistryKey hhhhKey = hhhKey.OpenSubKey("Run",true) )
+							using(RegistryKey runKey = currentVersionKey.OpenSubKey("Run",true) )
 							{
-								hhhhKey.DeleteValue("ReasonableAntiPhishing"); 
+								runKey.DeleteValue("ReasonableAntiPhishing"); 
 							}
 						}
 					}
@@ -1737,7 +1737,7 @@ namespace ZalsaRix
 						Obvevia.Serializer.SerializeObject(kernal.localDB.getAutoProtectedDataBase(),"AutoProtecedDataBase.dat",true);
 						MessageBox.Show(LanguageConfigurationManager.GetInstance().GetText("hintTip13Pre")
 							 + ret + LanguageConfigurationManager.GetInstance().GetText("hintTip13Post")); 
-						// This re-enables licence destruction, which destroyLicnese leaves
+						// This re-enables licence destruction, which destroyLicense leaves
 						// disabled after it succeeds.
 						this.button2.Enabled = true;
 					}
@@ -1790,17 +1790,17 @@ namespace ZalsaRix
 		{
 			_reportedProtectedURL = str;
 		}
-		public void setReportSenstiveWord(string str)
+		public void setReportSensitiveWord(string str)
 		{
-			_reportedSenstiveWord = str;
+			_reportedSensitiveWord = str;
 		}
 		public void report()
 		{
 			// The report runs on its own thread and reads the fields set just before. Both have to
 			// be assigned before report() is called, on the UI thread, which disables the button.
 			this.btnPhishingReport.Enabled = false;
-			Thread PhishingReportThead = new Thread(new ThreadStart(PhishingReport));
-			PhishingReportThead.Start();
+			Thread PhishingReportThread = new Thread(new ThreadStart(PhishingReport));
+			PhishingReportThread.Start();
 		}
 		private void PhishingReport()
 		{
@@ -1810,7 +1810,7 @@ namespace ZalsaRix
 
 		private string _reportedURL;
 		private string _reportedProtectedURL;
-		private string _reportedSenstiveWord;
+		private string _reportedSensitiveWord;
 		public delegate void OutDelegateForOneText(string text);
 		public delegate void OutDelegateForTwoText(string text1,string text2);
 
@@ -1819,7 +1819,7 @@ namespace ZalsaRix
 		/// Elapsed runs on a thread-pool thread, not the UI thread. The update is started on its
 		/// own thread as well, so anything it touches on the form has to marshal back.
 		/// </summary>
-		private void updateTrigegr_Elapsed(object sender, System.Timers.ElapsedEventArgs e) 
+		private void updateTrigger_Elapsed(object sender, System.Timers.ElapsedEventArgs e) 
 		{
 			// The 5000 check holds only on the first firing, which makes the timer repeat hourly.
 			if(updateTrigger.Interval == 5000) 
@@ -1903,8 +1903,8 @@ namespace ZalsaRix
         {
             if (listBox7.SelectedItem != null && !listBox7.SelectedItem.ToString().Equals(""))
             {
-                string emdWhitelist = listBox7.SelectedItem.ToString();
-                ProtectedURLSet protectedWebs = ((ProtectedURLSet)this.kernal.localDB.getCustomizedDataBase().sen_word_url_list[emdWhitelist]);
+                string senWord = listBox7.SelectedItem.ToString();
+                ProtectedURLSet protectedWebs = ((ProtectedURLSet)this.kernal.localDB.getCustomizedDataBase().sen_word_url_list[senWord]);
                 this.listBox6.Items.Clear();
                 for (int u = 0; u < protectedWebs.Count; u++)
                 {
@@ -1970,11 +1970,11 @@ namespace ZalsaRix
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			// The dialog is modeless, so the console stays usable while it is open.
-			SenWordAdd dialoagSenWordAdd = new SenWordAdd(this.listBox7,this.kernal.localDB.getCustomizedDataBase(), btnSenEdit, btnSenDelete);
-			dialoagSenWordAdd.Show();
+			SenWordAdd dialogSenWordAdd = new SenWordAdd(this.listBox7,this.kernal.localDB.getCustomizedDataBase(), btnSenEdit, btnSenDelete);
+			dialogSenWordAdd.Show();
 		}
 
-		private void button2_Click(object sender, System.EventArgs e)
+		private void btnSenEdit_Click(object sender, System.EventArgs e)
 		{
 			if((listBox7 == null)  ||(listBox7.SelectedItem == null))
 			{
@@ -1984,7 +1984,7 @@ namespace ZalsaRix
 			dialogSenWordEdit.Show();
 		}
 
-		private void button3_Click(object sender, System.EventArgs e)
+		private void btnSenDelete_Click(object sender, System.EventArgs e)
 		{
 			if(listBox7.SelectedItem != null)
 			{
@@ -2191,7 +2191,7 @@ namespace ZalsaRix
 		/// two local copies. If the call throws, local data stays as it was and the button is
 		/// enabled again for another try.
 		/// </summary>
-		private void destroyLicnese()
+		private void destroyLicense()
 		{
 			LocalDB.RalleTiaAlneTix.PhishingDefService serv = new LocalDB.RalleTiaAlneTix.PhishingDefService();
 			try
@@ -2231,7 +2231,7 @@ namespace ZalsaRix
 							LanguageConfigurationManager.GetInstance().GetText("destroyLicense"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
 						{
 							this.button2.Enabled = false;
-							Thread clientThread = new Thread(new ThreadStart(destroyLicnese));
+							Thread clientThread = new Thread(new ThreadStart(destroyLicense));
 							clientThread.Start();
 						}
 					}
@@ -2325,7 +2325,7 @@ namespace ZalsaRix
 		private void ChangeControlLanguage(Control control)
 		{
 			// Controls are translated by Name, so the form's Name is set to "Appcaption" in
-			// Initailzie. An empty text means no translation, and the current text is kept.
+			// Initialize. An empty text means no translation, and the current text is kept.
 			string text = LanguageConfigurationManager.GetInstance().GetText(control.Name);
 			if(text.Length != 0)
 			{

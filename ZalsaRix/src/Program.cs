@@ -15,7 +15,7 @@ namespace ZalsaRix
             AlneTixConsole console = new AlneTixConsole(true);
             if (console.CheckLicense())
             {
-                console.Initailzie();
+                console.Initialize();
                 Application.Run(console);
             }
         }
