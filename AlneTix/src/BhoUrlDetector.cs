@@ -13,7 +13,7 @@ namespace AlneTix.BhoUrlDetector
     public interface IBhoUrlDetector
     {
         event UrlArriveEventHandler OnUrlArrive;
-        void StarDetector(ArrayList senWords);
+        void StartDetector(ArrayList senWords);
         void StopDetector();
     }
 
@@ -38,7 +38,7 @@ namespace AlneTix.BhoUrlDetector
             urlQueue.OnURLArrive += new URLQueue.URLArriveHandler(urlQueue_OnURLArrive);
         }
 
-        public void StarDetector(ArrayList senWords)
+        public void StartDetector(ArrayList senWords)
         {
             using (StreamWriter writer = new StreamWriter(path + "SenWords.txt"))
             {

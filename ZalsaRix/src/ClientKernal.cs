@@ -638,7 +638,7 @@ namespace ZalsaRix
         {
             bho = new BhoUrlDetector(Application.StartupPath + @"\");
             bho.OnUrlArrive += new AlneTix.BhoUrlDetector.UrlArriveEventHandler(this.bho_OnUrlArrive);
-            bho.StarDetector(this.localDB.getDataBase().sen_word_list);
+            bho.StartDetector(this.localDB.getDataBase().sen_word_list);
         }
 
         private void StartUrlSniffer()
