@@ -17,7 +17,7 @@ namespace EMDColorBasedIMGDistance
         /// lies between 0 and 510 (sqrt of 4*255^2). Row i belongs to signature1 and column j to
         /// signature2, so the matrix must be allocated as [count1, count2].
         /// </summary>
-        private static void GetFeatureDistMatrix_CorlorOnly(Signature signature1,  Signature signature2, ref float[,] featureDistanceMatrix)
+        private static void GetFeatureDistMatrix_ColorOnly(Signature signature1,  Signature signature2, ref float[,] featureDistanceMatrix)
         {
             for (int i = 0; i < signature1.featuresAndWeights.Count; i++)
             {
@@ -29,7 +29,7 @@ namespace EMDColorBasedIMGDistance
                     FeatureAndWeight featureAndWeight1 = (FeatureAndWeight)signature1.featuresAndWeights[i];
                     FeatureAndWeight featureAndWeight2 = (FeatureAndWeight)signature2.featuresAndWeights[j];
                     // featureVectors[0] holds the packed ARGB int that
-                    // AddFearturesToSignature_CorlorOnly stored as a string.
+                    // AddFeaturesToSignature_ColorOnly stored as a string.
                     Color color1 = Color.FromArgb(Convert.ToInt32(featureAndWeight1.feature.featureVectors[0]));
                     Color color2 = Color.FromArgb(Convert.ToInt32(featureAndWeight2.feature.featureVectors[0]));
                     double a1 = Convert.ToInt32(color1.A);
@@ -49,7 +49,7 @@ namespace EMDColorBasedIMGDistance
         /// weight_of_color plus centroid pixel distance times weight_of_cordinate. Example: colour
         /// distance 100 and centroid gap 50 px with weights 1 and 0.5 gives 125.
         /// </summary>
-        private static void GetFeatureDistMatrix_CorlorAndCordinate(Signature signature1, Signature signature2, ref float[,] featureDistanceMatrix, double weight_of_color, double weight_of_cordinate)
+        private static void GetFeatureDistMatrix_ColorAndCordinate(Signature signature1, Signature signature2, ref float[,] featureDistanceMatrix, double weight_of_color, double weight_of_cordinate)
         {
             for (int i = 0; i < signature1.featuresAndWeights.Count; i++)
             {
@@ -60,7 +60,7 @@ namespace EMDColorBasedIMGDistance
                     FeatureAndWeight featureAndWeight2 = (FeatureAndWeight)signature2.featuresAndWeights[j];
                     Color color1 = Color.FromArgb(Convert.ToInt32(featureAndWeight1.feature.featureVectors[0]));
                     // featureVectors[1] and [2] are the centroid x and y, in the order
-                    // AddFearturesToSignature_CorlorAndCordinate writes them.
+                    // AddFeaturesToSignature_ColorAndCordinate writes them.
                     double cordinate_x1 = Convert.ToDouble(featureAndWeight1.feature.featureVectors[1]);
                     double cordinate_y1 = Convert.ToDouble(featureAndWeight1.feature.featureVectors[2]);
                     Color color2 = Color.FromArgb(Convert.ToInt32(featureAndWeight2.feature.featureVectors[0]));
@@ -82,7 +82,7 @@ namespace EMDColorBasedIMGDistance
         /// Each colour's weight is its pixel count over total_pix_num, which counts only the kept
         /// colours, so the weights sum to 1. total_pix_num of 0 gives NaN or infinite weights.
         /// </summary>
-        private static void AddFearturesToSignature_CorlorOnly(ref Signature signature, ref SortedList statistic_of_color, double total_pix_num)
+        private static void AddFeaturesToSignature_ColorOnly(ref Signature signature, ref SortedList statistic_of_color, double total_pix_num)
         {
             for (int i = 0; i < statistic_of_color.Count; i++)
             {
@@ -95,10 +95,10 @@ namespace EMDColorBasedIMGDistance
         }
         /// <summary>
         /// The feature string has the layout "argb,centerX,centerY";
-        /// GetFeatureDistMatrix_CorlorAndCordinate reads it back by position, so both must change
+        /// GetFeatureDistMatrix_ColorAndCordinate reads it back by position, so both must change
         /// together.
         /// </summary>
-        private static void AddFearturesToSignature_CorlorAndCordinate(ref Signature signature, ref SortedList statistic_of_color, double total_pix_num)
+        private static void AddFeaturesToSignature_ColorAndCordinate(ref Signature signature, ref SortedList statistic_of_color, double total_pix_num)
         {
             for (int i = 0; i < statistic_of_color.Count; i++)
             {
@@ -259,13 +259,13 @@ namespace EMDColorBasedIMGDistance
             Signature signature1 = new Signature();
             Signature signature2 = new Signature();
 
-            AddFearturesToSignature_CorlorOnly(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
-            AddFearturesToSignature_CorlorOnly(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
+            AddFeaturesToSignature_ColorOnly(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
+            AddFeaturesToSignature_ColorOnly(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
 
             // An image with no non-black pixels gives an empty signature and a zero-sized matrix
             // here.
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
-            GetFeatureDistMatrix_CorlorOnly(signature1, signature2, ref featureDistMatrix);
+            GetFeatureDistMatrix_ColorOnly(signature1, signature2, ref featureDistMatrix);
 
             float dis = (float)0;
             // An EMD failure, such as an empty signature, scores 100, the maximum distance, and
@@ -403,11 +403,11 @@ namespace EMDColorBasedIMGDistance
             Signature signature1 = new Signature();
             Signature signature2 = new Signature();
 
-            AddFearturesToSignature_CorlorOnly(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
-            AddFearturesToSignature_CorlorOnly(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
+            AddFeaturesToSignature_ColorOnly(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
+            AddFeaturesToSignature_ColorOnly(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
 
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
-            GetFeatureDistMatrix_CorlorOnly(signature1, signature2, ref featureDistMatrix);
+            GetFeatureDistMatrix_ColorOnly(signature1, signature2, ref featureDistMatrix);
 
             float dis = (float)0;
             try
@@ -562,11 +562,11 @@ namespace EMDColorBasedIMGDistance
             Signature signature1 = new Signature();
             Signature signature2 = new Signature();
 
-            AddFearturesToSignature_CorlorAndCordinate(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
-            AddFearturesToSignature_CorlorAndCordinate(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
+            AddFeaturesToSignature_ColorAndCordinate(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
+            AddFeaturesToSignature_ColorAndCordinate(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
 
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
-            GetFeatureDistMatrix_CorlorAndCordinate(signature1, signature2, ref featureDistMatrix, weight_of_color, weight_of_cordinate);
+            GetFeatureDistMatrix_ColorAndCordinate(signature1, signature2, ref featureDistMatrix, weight_of_color, weight_of_cordinate);
 
             float dis = (float)0;
             try
@@ -708,11 +708,11 @@ namespace EMDColorBasedIMGDistance
             Signature signature1 = new Signature();
             Signature signature2 = new Signature();
 
-            AddFearturesToSignature_CorlorAndCordinate(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
-            AddFearturesToSignature_CorlorAndCordinate(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
+            AddFeaturesToSignature_ColorAndCordinate(ref signature1, ref sorted_statistic_of_color1, total_pix_num1);
+            AddFeaturesToSignature_ColorAndCordinate(ref signature2, ref sorted_statistic_of_color2, total_pix_num2);
 
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
-            GetFeatureDistMatrix_CorlorAndCordinate(signature1, signature2, ref featureDistMatrix, weight_of_color, weight_of_cordinate);
+            GetFeatureDistMatrix_ColorAndCordinate(signature1, signature2, ref featureDistMatrix, weight_of_color, weight_of_cordinate);
 
             float dis = (float)0;
             try
