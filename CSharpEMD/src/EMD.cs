@@ -113,7 +113,7 @@ namespace CSharpEMD
 			string[] words = featureVector.Split(delimiters);	//split the string into an array of strings "," or ";" separated
 			for (int i = 0 ; i < words.Length ; i++) 
 			{
-				this.featureVectors.Add(words[i].ToString());
+				this.featureVectors.Add(words[i]);
 			}
 		}
 	}

@@ -29,7 +29,7 @@ namespace EMDColorBasedIMGDistance
         /// <summary>
         /// A count of 0 gives centroid 0 instead of dividing by zero.
         /// </summary>
-        public double Center_X { get { if (this.count != 0) { return (this.X / ((double)this.count)); } return 0; } }
-        public double Center_Y { get { if (this.count != 0) { return (this.Y / ((double)this.count)); } return 0; } }
+        public double Center_X { get { if (this.count != 0) { return (this.X / this.count); } return 0; } }
+        public double Center_Y { get { if (this.count != 0) { return (this.Y / this.count); } return 0; } }
     }
 }

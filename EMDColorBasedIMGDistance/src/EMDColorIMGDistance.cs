@@ -90,7 +90,7 @@ namespace EMDColorBasedIMGDistance
                 double count_of_argb = (double)((int)(statistic_of_color.GetByIndex(i)));
                 double percentage_of_argb = count_of_argb / (total_pix_num);
                 FeatureAndWeight featureAndWeight = new FeatureAndWeight("Color", argb.ToString(), percentage_of_argb);
-                signature.featuresAndWeights.Add((object)featureAndWeight);
+                signature.featuresAndWeights.Add(featureAndWeight);
             }
         }
         /// <summary>
@@ -107,7 +107,7 @@ namespace EMDColorBasedIMGDistance
                 double count_of_argb = (double)(cordinateAndCount.count);
                 double percentage_of_argb = count_of_argb / (total_pix_num);
                 FeatureAndWeight featureAndWeight = new FeatureAndWeight("Color", argb.ToString() + "," + cordinateAndCount.Center_X + "," + cordinateAndCount.Center_Y, percentage_of_argb);
-                signature.featuresAndWeights.Add((object)featureAndWeight);
+                signature.featuresAndWeights.Add(featureAndWeight);
             }
         }
         /// <summary>
@@ -267,7 +267,7 @@ namespace EMDColorBasedIMGDistance
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
             GetFeatureDistMatrix_ColorOnly(signature1, signature2, ref featureDistMatrix);
 
-            float dis = (float)0;
+            float dis = 0;
             // An EMD failure, such as an empty signature, scores 100, the maximum distance, and
             // not 0, which would read as "identical".
             try
@@ -289,23 +289,21 @@ namespace EMDColorBasedIMGDistance
         /// </summary>
         public static double CalculateColorBasedEMD_ColorBased(Bitmap bit_map1, Bitmap bit_map2, int color_num, double amplifier, int argb_scale_factor)
         {
-            Bitmap bit_map1_ = bit_map1;
-            int H1 = bit_map1_.Height;
-            int W1 = bit_map1_.Width;
-            Bitmap bit_map2_ = bit_map2;
-            int H2 = bit_map2_.Height;
-            int W2 = bit_map2_.Width;
+            int H1 = bit_map1.Height;
+            int W1 = bit_map1.Width;
+            int H2 = bit_map2.Height;
+            int W2 = bit_map2.Width;
             SortedList statistic_of_color1 = new SortedList();
             SortedList statistic_of_color2 = new SortedList();
             for (int i = 0; i < W1; i++)
             {
                 for (int j = 0; j < H1; j++)
                 {
-                    Color temp_color = bit_map1_.GetPixel(i, j);
+                    Color temp_color = bit_map1.GetPixel(i, j);
                     int temp_key = temp_color.ToArgb();
                     temp_key = GetGrossARGB(temp_key, argb_scale_factor);
 
-                    if (bit_map1_.GetPixel(i, j).R == 0 && bit_map1_.GetPixel(i, j).G == 0 && bit_map1_.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
+                    if (bit_map1.GetPixel(i, j).R == 0 && bit_map1.GetPixel(i, j).G == 0 && bit_map1.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
 
                     if (statistic_of_color1.Contains(temp_key) == false)
                         statistic_of_color1.Add(temp_key, 1);
@@ -317,11 +315,11 @@ namespace EMDColorBasedIMGDistance
             {
                 for (int j = 0; j < H2; j++)
                 {
-                    Color temp_color = bit_map2_.GetPixel(i, j);
+                    Color temp_color = bit_map2.GetPixel(i, j);
                     int temp_key = temp_color.ToArgb();
                     temp_key = GetGrossARGB(temp_key, argb_scale_factor);
 
-                    if (bit_map2_.GetPixel(i, j).R == 0 && bit_map2_.GetPixel(i, j).G == 0 && bit_map2_.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
+                    if (bit_map2.GetPixel(i, j).R == 0 && bit_map2.GetPixel(i, j).G == 0 && bit_map2.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
 
                     if (statistic_of_color2.Contains(temp_key) == false)
                         statistic_of_color2.Add(temp_key, 1);
@@ -409,7 +407,7 @@ namespace EMDColorBasedIMGDistance
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
             GetFeatureDistMatrix_ColorOnly(signature1, signature2, ref featureDistMatrix);
 
-            float dis = (float)0;
+            float dis = 0;
             try
             {
                 dis = StartCSharpEMD.GetEMD(signature1, signature2, featureDistMatrix);
@@ -568,7 +566,7 @@ namespace EMDColorBasedIMGDistance
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
             GetFeatureDistMatrix_ColorAndCordinate(signature1, signature2, ref featureDistMatrix, weight_of_color, weight_of_cordinate);
 
-            float dis = (float)0;
+            float dis = 0;
             try
             {
                 dis = StartCSharpEMD.GetEMD(signature1, signature2, featureDistMatrix);
@@ -585,23 +583,21 @@ namespace EMDColorBasedIMGDistance
         }
         public static double CalculateColorBasedEMD_ColorAndCordinateBased(Bitmap bit_map1, Bitmap bit_map2, int color_num, double amplifier, int argb_scale_factor, double weight_of_color, double weight_of_cordinate)
         {
-            Bitmap bit_map1_ = bit_map1;
-            int H1 = bit_map1_.Height;
-            int W1 = bit_map1_.Width;
-            Bitmap bit_map2_ = bit_map2;
-            int H2 = bit_map2_.Height;
-            int W2 = bit_map2_.Width;
+            int H1 = bit_map1.Height;
+            int W1 = bit_map1.Width;
+            int H2 = bit_map2.Height;
+            int W2 = bit_map2.Width;
             SortedList statistic_of_color1 = new SortedList();
             SortedList statistic_of_color2 = new SortedList();
             for (int i = 0; i < W1; i++)
             {
                 for (int j = 0; j < H1; j++)
                 {
-                    Color temp_color = bit_map1_.GetPixel(i, j);
+                    Color temp_color = bit_map1.GetPixel(i, j);
                     int temp_key = temp_color.ToArgb();
                     temp_key = GetGrossARGB(temp_key, argb_scale_factor);
                     
-                    if (bit_map1_.GetPixel(i, j).R == 0 && bit_map1_.GetPixel(i, j).G == 0 && bit_map1_.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
+                    if (bit_map1.GetPixel(i, j).R == 0 && bit_map1.GetPixel(i, j).G == 0 && bit_map1.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
 
                     if (statistic_of_color1.Contains(temp_key) == false)
                     {
@@ -616,11 +612,11 @@ namespace EMDColorBasedIMGDistance
             {
                 for (int j = 0; j < H2; j++)
                 {
-                    Color temp_color = bit_map2_.GetPixel(i, j);
+                    Color temp_color = bit_map2.GetPixel(i, j);
                     int temp_key = temp_color.ToArgb();
                     temp_key = GetGrossARGB(temp_key, argb_scale_factor);
 
-                    if (bit_map2_.GetPixel(i, j).R == 0 && bit_map2_.GetPixel(i, j).G == 0 && bit_map2_.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
+                    if (bit_map2.GetPixel(i, j).R == 0 && bit_map2.GetPixel(i, j).G == 0 && bit_map2.GetPixel(i, j).B == 0) { continue; /* 跳過全黑顏色 */ }
 
                     if (statistic_of_color2.Contains(temp_key) == false)
                     {
@@ -714,7 +710,7 @@ namespace EMDColorBasedIMGDistance
             float[,] featureDistMatrix = new float[signature1.featuresAndWeights.Count, signature2.featuresAndWeights.Count];
             GetFeatureDistMatrix_ColorAndCordinate(signature1, signature2, ref featureDistMatrix, weight_of_color, weight_of_cordinate);
 
-            float dis = (float)0;
+            float dis = 0;
             try
             {
                 dis = StartCSharpEMD.GetEMD(signature1, signature2, featureDistMatrix);

@@ -67,7 +67,7 @@ namespace ZalsaRix
 		private System.Windows.Forms.TabPage tabPage1;
 		
 		private ToolTip tooltip=new ToolTip();
-		private string strHelpLink = Application.StartupPath.ToString() + "\\Reasonable Anti-Phishing Help.chm";
+		private string strHelpLink = Application.StartupPath + "\\Reasonable Anti-Phishing Help.chm";
 
 		public System.Windows.Forms.ListBox listBox1;
 		private System.Windows.Forms.GroupBox groupBox4;
@@ -1298,7 +1298,7 @@ namespace ZalsaRix
 							{
 								if(runKey.GetValue("ReasonableAntiPhishing") != null)
 								{
-									runKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath.ToString() + "\\ZalsaRix.exe"); 
+									runKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath + "\\ZalsaRix.exe"); 
 									menuItem12.Visible=true;
 									menuItem11.Visible=false;
 								}
@@ -1408,8 +1408,7 @@ namespace ZalsaRix
 			this.menuItem10.Visible = true;
 			// The path is relative to the current directory, not StartupPath. Start and stop set
 			// the same icon.
-			System.Drawing.Icon i=new Icon("Resources\\SW.ico");
-			alnetix_notifyIcon1.Icon = i;
+			alnetix_notifyIcon1.Icon = new Icon("Resources\\SW.ico");
 			kernal.Start();
 			tabControl1.Visible = true;
 		}
@@ -1456,8 +1455,7 @@ namespace ZalsaRix
 		{
 			this.menuItem10.Visible = false;
 			this.menuItem1.Visible = true;
-			System.Drawing.Icon i=new Icon("Resources\\SW.ico");
-			alnetix_notifyIcon1.Icon = i;
+			alnetix_notifyIcon1.Icon = new Icon("Resources\\SW.ico");
 			kernal.Stop();
 			tabControl1.Visible = false;	
 		}
@@ -1605,7 +1603,7 @@ namespace ZalsaRix
 						{
 							using(RegistryKey runKey = currentVersionKey.CreateSubKey("Run") )
 							{
-								runKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath.ToString() + "\\ZalsaRix.exe"); 
+								runKey.SetValue("ReasonableAntiPhishing", System.Windows.Forms.Application.StartupPath + "\\ZalsaRix.exe"); 
 							}
 						}
 					}

@@ -427,16 +427,14 @@ namespace ZalsaRix
             this.localDB.MergeCustomizedAndAutoDB();
             IPHostEntry hostEntry = Dns.GetHostEntry(Dns.GetHostName());
             // A handler can be attached only after construction, so the event is raised only when
-            // one is there, and an empty list ends the constructor before it is indexed.
+            // one is there.
             if (hostEntry.AddressList.Length == 0)
             {
                 if (this.OnNoNetworkCardEvent != null)
                 {
                     this.OnNoNetworkCardEvent();
                 }
-                return;
             }
-            string firstAddress = hostEntry.AddressList[0].ToString();
         }
 
         private void AntiPhishingAlgorithmWorker(object threadObject)
@@ -492,7 +490,7 @@ namespace ZalsaRix
                     {
                         this.previouslyReportedURL = url;
                         string item = this.localDB.GetProtectedURLFromPhishingURL(url);
-                        this.OnAddDetectedPhishingURLEvent(item, url.ToString());
+                        this.OnAddDetectedPhishingURLEvent(item, url);
                         this.ShowStrictAlarm(url);
                     }
                     else
@@ -502,8 +500,7 @@ namespace ZalsaRix
                         ArrayList relevantLinks = this.localDB.GetRelevantWebLinksOfSensitiveWord(topDomain);
                         for (int i = 0; i < relevantLinks.Count; i++)
                         {
-                            object link = relevantLinks[i];
-                            string protectedURL = link.ToString();
+                            string protectedURL = relevantLinks[i].ToString();
                             // Visual distance between the visited page and one protected page,
                             // using the engine settings from the merged database. Smaller means
                             // more alike, and the later tests treat a low value as a likely copy.
@@ -519,7 +516,7 @@ namespace ZalsaRix
                             {
                                 if (emd <= 20.0)
                                 {
-                                    this.OnAddDetectedPhishingURLEvent(protectedURL.ToString(), url.ToString());
+                                    this.OnAddDetectedPhishingURLEvent(protectedURL, url);
                                     this.ShowSoftAlarm(url);
                                 }
                                 // The report thread is handed this pass's values, so a later loop
@@ -532,7 +529,7 @@ namespace ZalsaRix
                             {
                                 this.ShowStrictAlarm(url);
                                 this.previouslyReportedURL = url;
-                                this.OnAddDetectedPhishingURLEvent(protectedURL.ToString(), url.ToString());
+                                this.OnAddDetectedPhishingURLEvent(protectedURL, url);
                             }
                         }
                     }
@@ -726,7 +723,7 @@ namespace ZalsaRix
                         {
                             this.previouslyReportedURL = url2;
                             string item = this.localDB.GetProtectedURLFromPhishingURL(url2);
-                            this.OnAddDetectedPhishingURLEvent(item, url2.ToString());
+                            this.OnAddDetectedPhishingURLEvent(item, url2);
                             this.ShowStrictAlarm(url2);
                         }
                     }

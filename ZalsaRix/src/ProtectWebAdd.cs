@@ -176,8 +176,6 @@ namespace ZalsaRix
                     // selected, this line throws and the catch shows the error with nothing added.
                     ProtectedURLSet urlSet = this.database.sen_word_url_list[this.listBox4.SelectedItem.ToString()] as ProtectedURLSet;
 
-                    ArrayList urlList = new ArrayList();
-                    
                     ProtectedURL url = new ProtectedURL(strProtectedWeb, 20, true);
                     // A page already under this keyword is left as it is, and no controls change.
                     if (urlSet.Contains(strProtectedWeb))

@@ -71,11 +71,6 @@ namespace ZalsaRix
 
             try
             {
-                ProtectedURLSet sentry = new ProtectedURLSet();
-
-
-                string strSenWord = this.txtSenWordAdd.Text;
-                
                 // Lowest tab index, so the text box has focus when the dialog opens.
                 this.txtSenWordAdd.TabIndex = 0;
 

@@ -486,7 +486,7 @@ namespace AlneTix.LocalDB
                     // The lookup uses the key exactly as given. The URL is then compared again
                     // with the key.
                     ProtectedURL purl = (ProtectedURL)purlSet[url];
-                    if (purl != null && purl.URL.ToString() == url)
+                    if (purl != null && purl.URL == url)
                         return true;
                 }
                 return false;
