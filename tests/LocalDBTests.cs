@@ -112,7 +112,7 @@ namespace ZalsaRix.Tests
             Assert.IsTrue(db.getAutoProtectedDataBase().sen_word_url_list.Contains("bank"));
             Assert.IsFalse(db.UpdateWBList());
             Assert.AreEqual("", db.DBCheckLicense());
-            Assert.AreEqual(new DateTime(1, 1, 1), db.GetProgramVersion());
+            Assert.AreEqual(DateTime.MinValue, db.GetProgramVersion());
         }
     }
 }

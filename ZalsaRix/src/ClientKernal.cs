@@ -504,7 +504,7 @@ namespace ZalsaRix
                             // Visual distance between the visited page and one protected page,
                             // using the engine settings from the merged database. Smaller means
                             // more alike, and the later tests treat a low value as a likely copy.
-                            double emd = EMDColorIMGDistance.CalculateColorBasedEMDFromURLs(url, protectedURL, this.localDB.getDataBase().ap_engine_cfg.color_num_init, this.localDB.getDataBase().ap_engine_cfg.amplifier_init, this.localDB.getDataBase().ap_engine_cfg.cordinate_is_used, this.localDB.getDataBase().ap_engine_cfg.argb_scale_factor, this.localDB.getDataBase().ap_engine_cfg.weight_of_color, this.localDB.getDataBase().ap_engine_cfg.weight_of_cordinate, 0x4e20, Application.StartupPath + "/", "", 1.0);
+                            double emd = EMDColorIMGDistance.CalculateColorBasedEMDFromURLs(url, protectedURL, this.localDB.getDataBase().ap_engine_cfg.color_num_init, this.localDB.getDataBase().ap_engine_cfg.amplifier_init, this.localDB.getDataBase().ap_engine_cfg.cordinate_is_used, this.localDB.getDataBase().ap_engine_cfg.argb_scale_factor, this.localDB.getDataBase().ap_engine_cfg.weight_of_color, this.localDB.getDataBase().ap_engine_cfg.weight_of_cordinate, 20000, Application.StartupPath + "/", "", 1.0);
                             int emdThreshold = this.localDB.GetEMDFromProtectedURL(protectedURL);
                             bool thresholdStable = this.localDB.ThresholdStable(protectedURL);
                             // A match is within ten of the stored threshold for that protected
@@ -565,7 +565,7 @@ namespace ZalsaRix
             // on pool threads, so it is changed with Interlocked.
             while (this.ThreadNumber > 5)
             {
-                Thread.Sleep(0x3e8);
+                Thread.Sleep(1000);
             }
             Interlocked.Increment(ref this.ThreadNumber);
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.AntiPhishingAlgorithmWorker), urlFromBHO);

@@ -396,9 +396,8 @@ namespace AlneTix.LocalDB
 
                     }
 
-                    // DateTime(1,1,1) is the smallest DateTime. It is passed as the from-date for
-                    // the whole list.
-                    ds = objWebService.dsGetWhite(objDataBase.LicenseCode,new DateTime(1,1,1));
+                    // The smallest DateTime is passed as the from-date for the whole list.
+                    ds = objWebService.dsGetWhite(objDataBase.LicenseCode,DateTime.MinValue);
                     if (ds.Tables.Count != 0)
                     {
                         isSuccessful = true;
@@ -413,7 +412,7 @@ namespace AlneTix.LocalDB
 
                     }
 
-                    ds = objWebService.dsGetActiveWhiteDomainName(objDataBase.LicenseCode,new DateTime(1,1,1));
+                    ds = objWebService.dsGetActiveWhiteDomainName(objDataBase.LicenseCode,DateTime.MinValue);
                     if (ds.Tables.Count != 0)
                     {
                         isSuccessful = true;
@@ -588,8 +587,8 @@ namespace AlneTix.LocalDB
                 }
                 catch
                 {
-                    // DateTime(1,1,1) is returned when the version could not be fetched.
-                    return new DateTime(1, 1, 1);
+                    // The smallest DateTime is returned when the version could not be fetched.
+                    return DateTime.MinValue;
                 }
 
             }
