@@ -21,12 +21,12 @@ namespace ZalsaRix
         private System.Windows.Forms.Button btnProtectWebAddOK;
         AlneTixConsole console;
         private AlneTix.LocalDB.DataBase database;
-        private System.Windows.Forms.ListBox listBox5;
-        private System.Windows.Forms.ListBox listBox4;
+        private System.Windows.Forms.ListBox listBox6;
+        private System.Windows.Forms.ListBox listBox7;
         private System.Windows.Forms.Button btnProtectEdit;
         private System.Windows.Forms.Button btnProtectDelete;
-        private System.Windows.Forms.TrackBar trackBar1;
-        private System.Windows.Forms.NumericUpDown numericUpDown1;
+        private System.Windows.Forms.TrackBar trackBar2;
+        private System.Windows.Forms.NumericUpDown numericUpDown2;
 
 
         public ProtectWebAdd(AlneTixConsole console1)
@@ -52,9 +52,9 @@ namespace ZalsaRix
             this.Text = LanguageConfigurationManager.GetInstance().GetText("protectedWebPage");
         }
 
-        public ProtectWebAdd(AlneTix.LocalDB.DataBase database, System.Windows.Forms.ListBox listbox5, System.Windows.Forms.ListBox listbox4,
-            System.Windows.Forms.Button btnProtectEdit, System.Windows.Forms.Button btnProtectDelete, System.Windows.Forms.TrackBar trackBar1, 
-            System.Windows.Forms.NumericUpDown numericUpDown1)
+        public ProtectWebAdd(AlneTix.LocalDB.DataBase database, System.Windows.Forms.ListBox listbox6, System.Windows.Forms.ListBox listbox7,
+            System.Windows.Forms.Button btnProtectEdit, System.Windows.Forms.Button btnProtectDelete, System.Windows.Forms.TrackBar trackBar2, 
+            System.Windows.Forms.NumericUpDown numericUpDown2)
         {
             InitializeComponent();
 
@@ -64,12 +64,12 @@ namespace ZalsaRix
             StylerUtility.SetButtonStyle(this.btnProtectWebAddOK, "okButton");
             this.Text = LanguageConfigurationManager.GetInstance().GetText("protectedWebPage");
             this.database = database;
-            this.listBox5 = listbox5;
-            this.listBox4 = listbox4;
+            this.listBox6 = listbox6;
+            this.listBox7 = listbox7;
             this.btnProtectEdit = btnProtectEdit;
             this.btnProtectDelete = btnProtectDelete;
-            this.trackBar1 = trackBar1;
-            this.numericUpDown1 = numericUpDown1;
+            this.trackBar2 = trackBar2;
+            this.numericUpDown2 = numericUpDown2;
 
             // Lowest tab index, so the text box gets first focus.
             this.txtProtectWebAdd.TabIndex = 0;
@@ -174,7 +174,7 @@ namespace ZalsaRix
                 {
                     // The URL set is keyed by the selected keyword's text. With no keyword
                     // selected, this line throws and the catch shows the error with nothing added.
-                    ProtectedURLSet urlSet = this.database.sen_word_url_list[this.listBox4.SelectedItem.ToString()] as ProtectedURLSet;
+                    ProtectedURLSet urlSet = this.database.sen_word_url_list[this.listBox7.SelectedItem.ToString()] as ProtectedURLSet;
 
                     ProtectedURL url = new ProtectedURL(strProtectedWeb, 20, true);
                     // A page already under this keyword is left as it is, and no controls change.
@@ -183,14 +183,14 @@ namespace ZalsaRix
                         return;
                     }
                     urlSet.Add(strProtectedWeb, url);
-                    this.listBox5.Items.Add(strProtectedWeb);
-                    this.listBox5.SelectedItem = strProtectedWeb;
+                    this.listBox6.Items.Add(strProtectedWeb);
+                    this.listBox6.SelectedItem = strProtectedWeb;
                     // The page list now has an entry, so the owner's edit, delete, slider and
                     // numeric controls become usable.
                     this.btnProtectEdit.Enabled = true;
                     this.btnProtectDelete.Enabled = true;
-                    this.trackBar1.Enabled = true;
-                    this.numericUpDown1.Enabled = true;
+                    this.trackBar2.Enabled = true;
+                    this.numericUpDown2.Enabled = true;
 
                     
                     // The white list is shared by all keywords. This check stops a page from being

@@ -21,7 +21,7 @@ namespace ZalsaRix
         private System.Windows.Forms.Button btnSenWordAddOK;
         private AlneTixConsole console;
         private AlneTix.LocalDB.DataBase database;
-        private System.Windows.Forms.ListBox listBox4;
+        private System.Windows.Forms.ListBox listBox7;
         private System.Windows.Forms.Button btnSenEdit;
         private System.Windows.Forms.Button btnSenDelete;
 
@@ -54,9 +54,9 @@ namespace ZalsaRix
         /// Only this constructor supplies the database and list box that OK writes to. With the
         /// other two, OK fails inside its try block and nothing is added.
         /// </summary>
-        public SenWordAdd(System.Windows.Forms.ListBox listBox4, AlneTix.LocalDB.DataBase database, System.Windows.Forms.Button btnSenEdit, System.Windows.Forms.Button btnSenDelete)
+        public SenWordAdd(System.Windows.Forms.ListBox listBox7, AlneTix.LocalDB.DataBase database, System.Windows.Forms.Button btnSenEdit, System.Windows.Forms.Button btnSenDelete)
         {
-            this.listBox4 = listBox4;
+            this.listBox7 = listBox7;
             this.database = database;
             this.btnSenEdit = btnSenEdit;
             this.btnSenDelete = btnSenDelete;
@@ -211,7 +211,7 @@ namespace ZalsaRix
                             
                             // Selects the stored spelling, not the typed one. For example, typing
                             // "poker" when "Poker" exists selects "Poker".
-                            listBox4.SelectedItem = containSenWord;
+                            listBox7.SelectedItem = containSenWord;
                             this.txtSenWordAdd.Focus();
                         }
                     }
@@ -224,8 +224,8 @@ namespace ZalsaRix
                         // IsSenWordContains reads sen_word_list, ordered by first letter.
                         database.sen_word_list.Add(strSenWord);
                         database.sen_word_list.Sort(CaseInsensitiveComparer.DefaultInvariant);
-                        this.listBox4.Items.Add(strSenWord);
-                        this.listBox4.SelectedItem = strSenWord;
+                        this.listBox7.Items.Add(strSenWord);
+                        this.listBox7.SelectedItem = strSenWord;
                         Close();
                     }  
                 }
