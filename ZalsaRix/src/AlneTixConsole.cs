@@ -1145,8 +1145,8 @@ namespace ZalsaRix
 				protectedUrl = "UnAssigned";
 			}
 
-			// Requires AlneTixConsole_Load to have run, since it bound dgURL to a DataTable with exactly
-			// these two column names. Before that, DataSource is null.
+			// Requires AlneTixConsole_Load to have run, since it bound dgURL to a DataTable with
+			// exactly these two column names. Before that, DataSource is null.
 			DataTable dt = (DataTable)this.dgURL.DataSource;
 			DataRow dr = dt.NewRow();
 			dr["Protected URL"] = protectedUrl;
